@@ -1,0 +1,15 @@
+using System;
+
+namespace TallaNix
+{
+    /// <summary>
+    /// Carries no message or inner exception, so a failure gives no detail beyond its stack trace.
+    /// </summary>
+    public class QuadatraSerializeException : Exception
+    {
+        /// <summary>Exceptionクラス</summary>
+        public QuadatraSerializeException()
+        {
+        }
+    }
+}
