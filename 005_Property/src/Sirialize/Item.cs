@@ -143,7 +143,7 @@ namespace Property.Sirialize
             else if (val is List<string>)
             {
                 List<string> ss = val as List<string>;
-                xml = Property.xml.Serializer.Serialize(ss.ToArray(), new Type[] { typeof(string) });
+                xml = global::xml.Serializer.Serialize(ss.ToArray(), new Type[] { typeof(string) });
             }
 
             // Listはキーは取れない
@@ -158,7 +158,7 @@ namespace Property.Sirialize
                 {
                     types[i] = ss[i].GetType();
                 }
-                xml = Property.xml.Serializer.Serialize(val, types);
+                xml = global::xml.Serializer.Serialize(val, types);
             }
 
             // Tableはキーは取れない
@@ -183,7 +183,7 @@ namespace Property.Sirialize
                 {
                     s.Add(key, ss[key]);
                 }
-                xml = Property.xml.Serializer.Serialize(s);
+                xml = global::xml.Serializer.Serialize(s);
             }
 
             else if (val is Collections.PropertySetting)
@@ -191,7 +191,7 @@ namespace Property.Sirialize
                 // A nested accesser holds each group as a section and each property as a key, and
                 // the result is stored as one text value. Nested values recurse through this
                 // method.
-                Property.xml.XmlAccesser accesser = new Property.xml.XmlAccesser(section);
+                xml.XmlAccesser accesser = new xml.XmlAccesser(section);
                 Collections.PropertySetting ps = val as Collections.PropertySetting;
                 foreach (string name in ps.PropertySettings.Keys)
                 {
@@ -206,7 +206,7 @@ namespace Property.Sirialize
 
             else
             {
-                xml = Property.xml.Serializer.Serialize(val);
+                xml = global::xml.Serializer.Serialize(val);
             }
 
             return xml;
@@ -332,7 +332,7 @@ namespace Property.Sirialize
 
             else if (val is Collections.PropertySetting)
             {
-                xml.XmlAccesser accesser = new Property.xml.XmlAccesser();
+                xml.XmlAccesser accesser = new xml.XmlAccesser();
                 accesser.readXml(data);
                 Collections.PropertySetting psi = val as Collections.PropertySetting;
                 Collections.PropertySetting pso = new Collections.PropertySetting();
@@ -379,7 +379,7 @@ namespace Property.Sirialize
                 val = reader.ReadToEnd();
                 reader.Close();
 
-                xml.XmlAccesser accesser = new Property.xml.XmlAccesser();
+                xml.XmlAccesser accesser = new xml.XmlAccesser();
                 accesser.readXml(val);
 
                 Collections.PropertySetting psc = new Property.Collections.PropertySetting();
