@@ -287,6 +287,14 @@ namespace Norterex.Controls
 		#endregion
 
 		#region レイアウト
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			// SuspendLayout中に大きさだけ変えられた時も(BeginUpdate中でなければ)中身を合わせます
+			if (_updateCount == 0 && _le != null)
+				_le.Layout(this, EmptyLayout);
+		}
+
 		/// <summary>タブボタン、バー、ボタン類、選択ページを配置します。レイアウトエンジンから呼ばれます。</summary>
 		internal void LayoutItems()
 		{
