@@ -72,7 +72,7 @@ namespace Norterex.Controls
 		/// <summary>タブ以外の子コントロール(バー、ボタン類)を登録します。</summary>
 		private void InitializeSubComponent()
 		{
-			_buttonClose.Text = "×";
+			_buttonClose.Text2 = "×";
 			_buttonL.Direction = ButtonPin.PinDirection.Left;
 			_buttonR.Direction = ButtonPin.PinDirection.Right;
 			_buttonTool.Direction = ButtonPin.PinDirection.Bottom;
@@ -316,22 +316,6 @@ namespace Norterex.Controls
 				_tabbar.DoLayout(CanHide);
 			}
 
-			// タブ列の端のボタン(バーが無い時だけ)
-			bool ends = !bar && !hiding && !single && _tps.Count > 0;
-			int bs = Math.Max(8, Math.Min(14, _tabTitleH));
-			int reserve = 0;
-			_buttonClose.Visible = ends && _useCloseButton;
-			_buttonTool.Visible = ends;
-			foreach (Button b in new Button[] { _buttonClose, _buttonTool })
-			{
-				if (!b.Visible) continue;
-				reserve += bs + 1;
-				b.Size = new Size(bs, bs);
-				b.Location = vertical
-					? new Point(_rectTabs.X + (_rectTabs.Width - bs) / 2, _rectTabs.Bottom - reserve)
-					: new Point(_rectTabs.Right - reserve, _rectTabs.Y + (_rectTabs.Height - bs) / 2);
-			}
-
 			// タブボタンの大きさ
 			int n = _tps.Count;
 			int[] len = new int[n];
@@ -341,7 +325,24 @@ namespace Norterex.Controls
 				len[i] = _tps[i].Button.GetTitleLength(_tabTiltleMaxWidth);
 				total += len[i];
 			}
-			int room = (vertical ? _rectTabs.Height : _rectTabs.Width) - 4 - reserve;
+			int room = (vertical ? _rectTabs.Height : _rectTabs.Width) - 4;
+
+			// タブ列の端のボタン(バーが無い時だけ。ツールボタンは入りきらないタブがある時)
+			bool ends = !bar && !hiding && !single && n > 0;
+			int bs = Math.Max(8, Math.Min(14, _tabTitleH));
+			int reserve = 0;
+			_buttonClose.Visible = ends && _useCloseButton;
+			_buttonTool.Visible = ends && total > room - (_buttonClose.Visible ? bs + 1 : 0);
+			foreach (Button b in new Button[] { _buttonClose, _buttonTool })
+			{
+				if (!b.Visible) continue;
+				reserve += bs + 1;
+				b.Size = new Size(bs, bs);
+				b.Location = vertical
+					? new Point(_rectTabs.X + (_rectTabs.Width - bs) / 2, _rectTabs.Bottom - reserve)
+					: new Point(_rectTabs.Right - reserve, _rectTabs.Y + (_rectTabs.Height - bs) / 2);
+			}
+			room -= reserve;
 			bool slide = !single && total > room && n > 1;
 			if (slide) room -= 2 * (bs + 1);
 			int sIndex = _tps.SelectedIndex;

@@ -32,7 +32,7 @@ namespace Norterex.Controls
 			_buttonPin = new ButtonPin();
 			_buttonTool = new ButtonPin();
 			_buttonClose = new ButtonSimbol();
-			_buttonClose.Text = "×";
+			_buttonClose.Text2 = "×";
 			_buttonTool.Direction = ButtonPin.PinDirection.Bottom;
 			_buttonTool.TopType = ButtonPin.PinTopType.Triangle;
 			_buttonTool.BodyType = ButtonPin.PinBodyType.None;
