@@ -2,19 +2,19 @@ using System;
 using System.Collections.Generic;
 
 
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>
     /// Listクラスを派生させたIQuadatraSerializableを実装させたクラス
     /// </summary>
     /// <typeparam name="T">IQuadatraSerializableを実装させたクラス</typeparam>
-    public class QuadatraList<T> : List<IQuadatraSerializable>, IQuadatraSerializable where T : IQuadatraSerializable
+    public class QuadatraList<T> : List<IWelnovoSerializable>, IQuadatraSerializable where T : IWelnovoSerializable
     {
         #region IQuadatraSerializable メンバ
 
         public void DeSerialize(ref QuadatraSerializeNode node)
         {
-            QuadatraList<IQuadatraSerializable> ret = new QuadatraList<IQuadatraSerializable>();
+            QuadatraList<IWelnovoSerializable> ret = new QuadatraList<IWelnovoSerializable>();
             for (int i = 0; i < node.Count; i++)
             {
                 // Members are fetched by the keys "0", "1", ... written by Serialize, so a gap in
@@ -49,7 +49,7 @@ namespace TallaNix
     /// </summary>
     /// <typeparam name="TKey">TKeyのみ文字列にする、通常は文字列が使われるようになっている</typeparam>
     /// <typeparam name="TValue">IQuadatraSerializableを実装させたクラス</typeparam>
-    public class QuadatraDictionary<TKey, TValue> : Dictionary<string, IQuadatraSerializable>, IQuadatraSerializable where TValue : IQuadatraSerializable
+    public class QuadatraDictionary<TKey, TValue> : Dictionary<string, IWelnovoSerializable>, IQuadatraSerializable where TValue : IWelnovoSerializable
     {
 
         #region IQuadatraSerializable メンバ
@@ -58,7 +58,7 @@ namespace TallaNix
         {
             // Keys come from member names, so any key string is kept as written; entry order
             // follows the node's key list.
-            QuadatraDictionary<string, IQuadatraSerializable> ret = new QuadatraDictionary<string, IQuadatraSerializable>();
+            QuadatraDictionary<string, IWelnovoSerializable> ret = new QuadatraDictionary<string, IWelnovoSerializable>();
             
             for (int i = 0; i < node.Count; i++)
             {
@@ -85,5 +85,28 @@ namespace TallaNix
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// 文字列のリスト。キー "0", "1", ... に順に書き、その順に読む
+    /// </summary>
+    [QuadatraSerialize("vcstrlist")]
+    public class StringQuadatraList : List<string>, IWelnovoSerializable
+    {
+        public void DeSerialize(ref QuadatraSerializeNode node)
+        {
+            for (int i = 0; i < node.Count; i++)
+            {
+                Add(node.GetString(i.ToString()));
+            }
+        }
+
+        public void Serialize(ref QuadatraSerializeNode node)
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                node.Set(this[i], i.ToString());
+            }
+        }
     }
 }

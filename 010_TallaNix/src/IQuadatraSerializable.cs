@@ -1,7 +1,7 @@
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>IQuadatraSerializableを実装するクラスが実装するインターフェイス</summary>
-    public interface IQuadatraSerializable
+    public interface IQuadatraSerializable : IWelnovoSerializable
     {
         /// <summary>デシリアライズしたときの処理</summary>
         /// <param name="node">内部で使われるYukSerializeNode</param>

@@ -1,4 +1,4 @@
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>
     /// 文字列から自作型に変換する為のデリゲート

@@ -1,6 +1,6 @@
 using System;
 
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>
     /// Carries no message or inner exception, so a failure gives no detail beyond its stack trace.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>
     /// QuadatraSerializer専用のクラス
@@ -29,7 +29,7 @@ namespace TallaNix
         /// <summary>自分のノードの数</summary>
         private int _count;
         /// <summary>デシリアライズするときに使う一時的なIYSインスタンスの変数</summary>
-        private IQuadatraSerializable _temp;
+        private IWelnovoSerializable _temp;
         /// <summary>識別文字列</summary>
         private string _defineStr;
         /// <summary>ノード名のインデックス</summary>
@@ -40,11 +40,11 @@ namespace TallaNix
         /// <summary>クラス内シリアライズ用Constructor</summary>
         /// <param name="doc">XmlDocument</param>
         /// <param name="parent">親になるXmlNode</param>
-        internal QuadatraSerializeNode(XmlDocument doc, XmlElement parent, IQuadatraSerializable ivs)
+        internal QuadatraSerializeNode(XmlDocument doc, XmlElement parent, IWelnovoSerializable ivs)
         {
 
-            // Serializing an unregistered type fails before any element is created, so the parent
-            // is left unchanged.
+            // Serializing an unregistered type (one without QuadatraSerializeAttribute that was
+            // never added) fails before any element is created, so the parent is left unchanged.
             if (!QuadatraSerializeTable.HasType(ivs.GetType()))
             {
                 throw new QuadatraSerializeException();
@@ -150,8 +150,8 @@ namespace TallaNix
             return _childKeys.Contains(key);
         }
 
-        /// <summary>デシリアライズしたIQuadatraSerializableのインスタンス</summary>
-        public IQuadatraSerializable Instance { get { return _temp; } set { _temp = value; } }
+        /// <summary>デシリアライズしたIWelnovoSerializableのインスタンス</summary>
+        public IWelnovoSerializable Instance { get { return _temp; } set { _temp = value; } }
 
         /// <summary>自分に小ノードを追加する処理(Root)</summary>
         /// <param name="key">デリゲートなどして渡す用にちょっとカスタムした、既定のディクショナリのキー</param>
@@ -178,7 +178,7 @@ namespace TallaNix
         /// <param name="keys">keyになる文字列</param>
         /// <param name="value">小ノードにするインスタンス</param>
         /// <exception cref="QuadatraSerializeException" />
-        private void AddRoot(string keys, IQuadatraSerializable value)
+        private void AddRoot(string keys, IWelnovoSerializable value)
         {
             XmlElement childItem = _doc.CreateElement(_ELM_MEMBER);
             childItem.SetAttribute(_ATTR_NAME, keys);
@@ -196,7 +196,7 @@ namespace TallaNix
         /// <summary>自分に小ノードを追加する</summary>
         /// <param name="key">keyになる文字列</param>
         /// <param name="value">小ノードにするインスタンス</param>
-        public void Add(string key, IQuadatraSerializable value)
+        public void Add(string key, IWelnovoSerializable value)
         {
             AddRoot(key, value);
         }
@@ -387,9 +387,9 @@ namespace TallaNix
 
         /// <summary>指定したノードを返す処理</summary>
         /// <param name="key">指定するキー</param>
-        /// <returns>指定されたキーのノードのIQuadatraSerializable</returns>
+        /// <returns>指定されたキーのノードのIWelnovoSerializable</returns>
         /// <exception cref="QuadatraSerializeException" />
-        public IQuadatraSerializable GetObject(string key)
+        public IWelnovoSerializable GetObject(string key)
         {
 
             // A missing key throws KeyNotFoundException; a member holding text instead of a nested
@@ -399,7 +399,8 @@ namespace TallaNix
 
                 QuadatraSerializeNode node = new QuadatraSerializeNode(_doc, _childNodeIndex[key]);
 
-                QuadatraSerializeTable.GetInstance(node.DefineString).DeSerialize(ref node);
+                node.Instance = QuadatraSerializeTable.GetInstance(node.DefineString);
+                node.Instance.DeSerialize(ref node);
 
                 return node.Instance;
             }
@@ -415,8 +416,11 @@ namespace TallaNix
         /// <exception cref="QuadatraSerializeException" />
         public string GetString(string key)
         {
-            // An empty member has no child node and therefore fails here, so an empty string
-            // written with Add reads back as an error.
+            // An empty string is written as a member with no child node.
+            if (_childNodeIndex[key].FirstChild == null)
+            {
+                return "";
+            }
             if (_childNodeIndex[key].FirstChild is XmlText)
             {
                 return _childNodeIndex[key].FirstChild.Value;
@@ -613,6 +617,58 @@ namespace TallaNix
 
             return ToColor(value);
         }
+
+        // 以下、値・キーの順で追加する形と、キーが無いとき既定値を返す形
+
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(bool value, string key) { Add(key, value); }
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(int value, string key) { Add(key, value); }
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(double value, string key) { Add(key, value); }
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(string value, string key) { Add(key, value); }
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(System.Drawing.Color value, string key) { Add(key, value); }
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(System.Drawing.Font value, string key) { Add(key, value); }
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(System.Drawing.Rectangle value, string key) { Add(key, value); }
+        /// <summary>自分に小ノードを追加する</summary>
+        public void Set(System.Windows.Forms.Padding value, string key) { Add(key, value); }
+        /// <summary>列挙型は数値で追加する(GetInt, GetKeysで読む)</summary>
+        public void Set(Enum value, string key) { AddRoot(key, Convert.ToInt64(value).ToString()); }
+        /// <summary>nullのときは何も書かない(読むときは既定値になる)</summary>
+        public void Set(IWelnovoSerializable value, string key)
+        {
+            if (value != null)
+            {
+                Add(key, value);
+            }
+        }
+
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public bool GetBool(string key, bool def) { return Contains(key) ? GetBool(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public int GetInt(string key, int def) { return Contains(key) ? GetInt(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public double GetDouble(string key, double def) { return Contains(key) ? GetDouble(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public string GetString(string key, string def) { return Contains(key) ? GetString(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public System.Drawing.Color GetColor(string key, System.Drawing.Color def) { return Contains(key) ? GetColor(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public System.Drawing.Font GetFont(string key, System.Drawing.Font def) { return Contains(key) ? GetFont(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public System.Drawing.Rectangle GetRectangle(string key, System.Drawing.Rectangle def) { return Contains(key) ? GetRectangle(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public System.Windows.Forms.Padding GetPadding(string key, System.Windows.Forms.Padding def) { return Contains(key) ? GetPadding(key) : def; }
+        /// <summary>指定したノードをKeysとして返す</summary>
+        public System.Windows.Forms.Keys GetKeys(string key) { return (System.Windows.Forms.Keys)GetInt(key); }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public System.Windows.Forms.Keys GetKeys(string key, System.Windows.Forms.Keys def) { return Contains(key) ? GetKeys(key) : def; }
+        /// <summary>キーがあればその値、無ければ既定値</summary>
+        public IWelnovoSerializable GetObject(string key, IWelnovoSerializable def) { return Contains(key) ? GetObject(key) : def; }
 
         // 以下コンバータクラス
 

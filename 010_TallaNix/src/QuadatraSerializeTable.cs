@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>
     /// シリアライズオブジェクトを識別するテーブルクラス
@@ -16,11 +16,11 @@ namespace TallaNix
         private static readonly object _sync = new object();
 
         /// <summary>シリアライズ可能クラスのインスタンスを格納するインデックス</summary>
-        private Dictionary<string, IQuadatraSerializable> _index;
+        private Dictionary<string, IWelnovoSerializable> _index;
         /// <summary>シリアライズ可能クラスのシリアライズデータを格納するインデックス</summary>
-        private Dictionary<IQuadatraSerializable, string> _indexRev;
+        private Dictionary<IWelnovoSerializable, string> _indexRev;
         /// <summary>シリアライズ可能クラスのTypeを格納するインデックス</summary>
-        private Dictionary<Type, IQuadatraSerializable> _indexType;
+        private Dictionary<Type, IWelnovoSerializable> _indexType;
         /// <summary>自作型から文字列に変換する為のデリゲート</summary>
         private Dictionary<Type, ToStringDelegete> _deleToString;
         /// <summary>文字列から自作型に変換する為のデリゲート</summary>
@@ -31,27 +31,28 @@ namespace TallaNix
         {
             // The three indexes are kept in step by every add: a tag maps to one prototype
             // instance, that instance maps back to its tag, and a type maps to the same instance.
-            _index = new Dictionary<string, IQuadatraSerializable>();
-            _indexRev = new Dictionary<IQuadatraSerializable, string>();
-            _indexType = new Dictionary<Type, IQuadatraSerializable>();
+            _index = new Dictionary<string, IWelnovoSerializable>();
+            _indexRev = new Dictionary<IWelnovoSerializable, string>();
+            _indexType = new Dictionary<Type, IWelnovoSerializable>();
             _deleToString = new Dictionary<Type, ToStringDelegete>();
             _deleToObject = new Dictionary<Type, ToObjectDelegete>();
 
             // 既定のクラスを追加
-            AddToMe(typeof(QuadatraList<IQuadatraSerializable>));
-            // Both containers are registered from the constructor, so the tags "vclist" and
-            // "vctable" are taken before any caller can register a type.
-            AddToMe(typeof(QuadatraDictionary<string, IQuadatraSerializable>));
+            AddToMe(typeof(QuadatraList<IWelnovoSerializable>));
+            // The containers are registered from the constructor, so the tags "vclist", "vctable"
+            // and "vcstrlist" are taken before any caller can register a type.
+            AddToMe(typeof(QuadatraDictionary<string, IWelnovoSerializable>));
+            AddToMe(typeof(StringQuadatraList));
         }
 
         /// <summary>シリアライズ可能クラスのインスタンスを格納するインデックス</summary>
-        private Dictionary<string, IQuadatraSerializable> Index { get { return _index; } }
+        private Dictionary<string, IWelnovoSerializable> Index { get { return _index; } }
 
         /// <summary>シリアライズ可能クラスのシリアライズデータを格納するインデックス</summary>
-        private Dictionary<IQuadatraSerializable, string> IndexRev { get { return _indexRev; } }
+        private Dictionary<IWelnovoSerializable, string> IndexRev { get { return _indexRev; } }
 
         /// <summary>シリアライズ可能クラスのTypeを格納するインデックス</summary>
-        private Dictionary<Type, IQuadatraSerializable> IndexType { get { return _indexType; } }
+        private Dictionary<Type, IWelnovoSerializable> IndexType { get { return _indexType; } }
 
         /// <summary>自作型から文字列に変換する為のデリゲート</summary>
         private Dictionary<Type, ToStringDelegete> ToStringDele { get { return _deleToString; } }
@@ -73,16 +74,17 @@ namespace TallaNix
                 throw new QuadatraSerializeException();
             }
 
-            IQuadatraSerializable ivs = ci.Invoke(null) as IQuadatraSerializable;
+            IWelnovoSerializable ivs = ci.Invoke(null) as IWelnovoSerializable;
             if (ivs == null)
             {
                 throw new QuadatraSerializeException();
             }
 
-            // Dictionary.Add throws on a duplicate, so a second type with the same DefineName
-            // fails here, after the instance was built but before any index changed.
-            _index.Add(ivs.DefineName, ivs);
-            _indexRev.Add(ivs, ivs.DefineName);
+            // Dictionary.Add throws on a duplicate, so a second type with the same name fails
+            // here, after the instance was built but before any index changed.
+            string name = NameOf(type, ivs);
+            _index.Add(name, ivs);
+            _indexRev.Add(ivs, name);
             _indexType.Add(type, ivs);
         }
 
@@ -102,7 +104,7 @@ namespace TallaNix
                     throw new QuadatraSerializeException();
                 }
 
-                IQuadatraSerializable ivs = ci.Invoke(null) as IQuadatraSerializable;
+                IWelnovoSerializable ivs = ci.Invoke(null) as IWelnovoSerializable;
                 if (ivs == null)
                 {
                     throw new QuadatraSerializeException();
@@ -110,10 +112,57 @@ namespace TallaNix
 
                 // If the tag is new but the type was already registered, the first two adds
                 // succeed and the third throws, leaving the tag indexed without a type entry.
-                _me.Index.Add(ivs.DefineName, ivs);
-                _me.IndexRev.Add(ivs, ivs.DefineName);
+                string name = NameOf(type, ivs);
+                _me.Index.Add(name, ivs);
+                _me.IndexRev.Add(ivs, name);
                 _me.IndexType.Add(type, ivs);
 
+            }
+        }
+
+        /// <summary>型の識別文字列: QuadatraSerializeAttributeの名前、無ければDefineName</summary>
+        private static string NameOf(Type type, IWelnovoSerializable ivs)
+        {
+            object[] attrs = type.GetCustomAttributes(typeof(QuadatraSerializeAttribute), false);
+            if (attrs.Length > 0)
+            {
+                return ((QuadatraSerializeAttribute)attrs[0]).Name;
+            }
+            IQuadatraSerializable iqs = ivs as IQuadatraSerializable;
+            if (iqs == null)
+            {
+                throw new QuadatraSerializeException();
+            }
+            return iqs.DefineName;
+        }
+
+        /// <summary>アセンブリ内のQuadatraSerializeAttribute付きの型を追加する(登録済みの型・名前は飛ばす)</summary>
+        /// <param name="asm">調べるアセンブリ</param>
+        public static void AddFrom(Assembly asm)
+        {
+            Type[] types;
+            try
+            {
+                types = asm.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types;
+            }
+            lock (_sync)
+            {
+                foreach (Type t in types)
+                {
+                    if (t == null || t.IsAbstract || t.ContainsGenericParameters || !typeof(IWelnovoSerializable).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null || _me.IndexType.ContainsKey(t))
+                    {
+                        continue;
+                    }
+                    object[] attrs = t.GetCustomAttributes(typeof(QuadatraSerializeAttribute), false);
+                    if (attrs.Length > 0 && !_me.Index.ContainsKey(((QuadatraSerializeAttribute)attrs[0]).Name))
+                    {
+                        Add(t);
+                    }
+                }
             }
         }
 
@@ -123,6 +172,15 @@ namespace TallaNix
         {
             lock (_sync)
             {
+                // An unknown name is looked for once more after the attributed types of every
+                // loaded assembly are registered.
+                if (!_me.Index.ContainsKey(defname))
+                {
+                    foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                    {
+                        AddFrom(asm);
+                    }
+                }
                 return _me.Index.ContainsKey(defname);
             }
         }
@@ -133,27 +191,32 @@ namespace TallaNix
         {
             lock (_sync)
             {
+                // An attributed type not yet registered is registered on first use.
+                if (!_me.IndexType.ContainsKey(type))
+                {
+                    AddFrom(type.Assembly);
+                }
                 if (_me.IndexType.ContainsKey(type))
                 {
                     // The reverse lookup only confirms that the prototype is still indexed by tag;
                     // with adds always done together it is true whenever the type key exists.
-                    IQuadatraSerializable ivsRet = _me.IndexType[type];
+                    IWelnovoSerializable ivsRet = _me.IndexType[type];
                     return _me.IndexRev.ContainsKey(ivsRet);
                 }
                 return false;
             }
         }
 
-        /// <summary>文字列に対応するインスタンスを返す</summary>
+        /// <summary>文字列に対応する型の新しいインスタンスを返す</summary>
         /// <param name="name">文字列</param>
-        /// <returns>IQuadatraSerializableのインスタンス</returns>
-        public static IQuadatraSerializable GetInstance(string name)
+        /// <returns>IWelnovoSerializableのインスタンス</returns>
+        public static IWelnovoSerializable GetInstance(string name)
         {
             lock (_sync)
             {
                 // An unknown tag throws KeyNotFoundException rather than
                 // QuadatraSerializeException; callers are expected to check HasName first.
-                return _me.Index[name];
+                return (IWelnovoSerializable)Activator.CreateInstance(_me.Index[name].GetType());
             }
         }
 
@@ -166,7 +229,7 @@ namespace TallaNix
             {
                 // An unregistered type throws KeyNotFoundException; the serialize-side node
                 // constructor checks HasType before calling this.
-                IQuadatraSerializable ivs = _me.IndexType[type];
+                IWelnovoSerializable ivs = _me.IndexType[type];
 
                 return _me.IndexRev[ivs];
             }

@@ -3,7 +3,7 @@ using System.Xml;
 using System.IO;
 using System.Reflection;
 
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>
     /// IQuadatraSerializableをSerializeするクラス
@@ -18,9 +18,9 @@ namespace TallaNix
         /// </summary>
         public QuadatraSerializer(string rootname)
         {
-            // Loading every type of the calling assembly forces type loading; its result is
-            // discarded and nothing is registered here.
-            Assembly.GetCallingAssembly().GetTypes();
+            // The attributed types of the calling assembly are registered; those of other
+            // assemblies are registered when first met.
+            QuadatraSerializeTable.AddFrom(Assembly.GetCallingAssembly());
 
             _rootName = rootname;
         }
@@ -30,7 +30,7 @@ namespace TallaNix
         /// </summary>
         /// <param name="ivsItem">IQuadatraSerializableインスタンス</param>
         /// <param name="filename">ファイル名</param>
-        public void Serialize(IQuadatraSerializable ivsItem, string filename)
+        public void Serialize(IWelnovoSerializable ivsItem, string filename)
         {
             XmlDocument doc = new XmlDocument();
             XmlElement rootElem = doc.CreateElement(_rootName);
@@ -57,7 +57,7 @@ namespace TallaNix
         /// </summary>
         /// <param name="filename">ファイル名</param>
         /// <returns>IQuadatraSerializableインスタンス</returns>
-        public IQuadatraSerializable DeSerialize(string filename)
+        public IWelnovoSerializable DeSerialize(string filename)
         {
             // 指定したファイルが無い
             if (File.Exists(filename) == false)
@@ -82,9 +82,10 @@ namespace TallaNix
             XmlElement rootElem = rootElemList[0] as XmlElement;
             QuadatraSerializeNode node = new QuadatraSerializeNode(doc, rootElem);
 
-            // The registered prototype does the work and must set node.Instance; if it leaves it
-            // null the load fails below.
-            QuadatraSerializeTable.GetInstance(node.DefineString).DeSerialize(ref node);
+            // A new instance of the registered type reads itself; it may replace node.Instance,
+            // and if it sets it to null the load fails below.
+            node.Instance = QuadatraSerializeTable.GetInstance(node.DefineString);
+            node.Instance.DeSerialize(ref node);
             if (node.Instance != null)
             {
                 return node.Instance;

@@ -1,4 +1,4 @@
-namespace TallaNix
+namespace Norterex.Serialization
 {
     public abstract class TestClass : IQuadatraSerializable
     {
@@ -27,8 +27,8 @@ namespace TallaNix
 
         public virtual void DeSerialize(ref QuadatraSerializeNode info)
         {
-            // Expects a subclass to set info.Instance first; called directly, the prototype
-            // registry leaves Instance null and this throws.
+            // Reads into info.Instance: the new instance the serializer made, or the one a
+            // subclass put there first.
             TestClass stc = info.Instance as TestClass;
             stc.Value = info.GetInt("value");
         }

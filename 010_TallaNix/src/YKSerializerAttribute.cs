@@ -1,15 +1,16 @@
 using System;
 
-namespace TallaNix
+namespace Norterex.Serialization
 {
     /// <summary>
+    /// Names an IWelnovoSerializable type in the file; a type without it is named by its DefineName.
     /// No AttributeUsage, so it fits any target, once each.
     /// </summary>
-    public class YKSerializerAttribute : Attribute
+    public class QuadatraSerializeAttribute : Attribute
     {
         public readonly string Name;
 
-        public YKSerializerAttribute(string name)
+        public QuadatraSerializeAttribute(string name)
         {
             // Stored as given; null is not rejected.
             Name = name;
