@@ -1,6 +1,7 @@
 #region Using
 
 using System;
+using System.Drawing;
 
 #endregion
 
@@ -40,6 +41,21 @@ namespace Norterex.Controls {
         int _hue;
         int _saturation;
         int _luminance;
+        Color _color;
+
+        /// <summary>
+        /// 色の変化時 (RGB値も入る)
+        /// </summary>
+        public ColorChangedEventArgs(Color color) : this(color.R, color.G, color.B) {
+            _color = color;
+        }
+
+        /// <summary>
+        /// 色 (Color を渡したときのみ、それ以外は Color.Empty)
+        /// </summary>
+        public Color Color {
+            get { return _color; }
+        }
 
         /// <summary>
         /// 初期化

@@ -41,4 +41,6 @@ namespace Norterex.Controls
     
     #endregion
   }
+
+  public delegate void HistoryMethod( HistoryArgs history );
 }

@@ -541,6 +541,8 @@ namespace Norterex.Controls {
         #endregion
     }
 
+    public delegate void BeforeCloseMTabPageEventHandler(object sender, BeforeCloseMTabPageEventArgs e);
+
     public class BeforeCloseMTabPageEventArgs {
         private TabPage _tp;
         private bool _cancel;

@@ -1,5 +1,10 @@
 namespace Norterex.Controls {
 
+	public delegate void CancelAndDisposeEventHandler(object sender, CancelAndDisposeEventArgs e);
+	public delegate void BeforeCloseTabPageEventHandler(object sender, BeforeCloseTabPageEventArgs e);
+	public delegate void AfterCloseTabPageEventHandler(object sender, AfterCloseTabPageEventArgs e);
+	public delegate void ChangedPaneCompositionEventHandler(object sender, ChangedPaneCompositionEventArgs e);
+
 	/// <summary>
 	/// Cancelable event data that also carries whether the target should be disposed after the
 	/// handler runs.

@@ -283,7 +283,7 @@ namespace Norterex.Controls
                 mGridTable = gridItemTable;
 
                 // イベント通知
-                ah?.Invoke( this, EventArgs.Empty );
+                ah( this, EventArgs.Empty );
 
                 // 登録されている読み取り専用アイテムの表示状態を変更する
                 foreach ( FieldInfo pgvInfo in gridItemTable.Keys )
