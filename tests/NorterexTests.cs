@@ -58,6 +58,19 @@ class NxContext : ITypeDescriptorContext
     public object GetService(Type t) { return null; }
 }
 
+class NxEditorService : System.Windows.Forms.Design.IWindowsFormsEditorService, IServiceProvider
+{
+    public void DropDownControl(Control c)
+    {
+        foreach (Control g in c.Controls)
+            if (g is ColorSelectGrid)
+                g.GetType().GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+    }
+    public void CloseDropDown() { }
+    public DialogResult ShowDialog(Form f) { return DialogResult.None; }
+    public object GetService(Type t) { return this; }
+}
+
 class NxRect : IRect
 {
     public NxRect(int l, int t, int r, int b) { Left = l; Top = t; Right = r; Bottom = b; }
@@ -180,6 +193,14 @@ public class NorterexTests
             Assert.Equal(Color.Red, committed);
             Assert.Equal(Color.Red, RecentDataForColor.GetAll()[0]);
         }
+    }
+
+    [Fact]
+    public void UIEditorColorEditsThroughTheDropDown()
+    {
+        UIEditorColor ed = new UIEditorColor();
+        Assert.Equal(System.Drawing.Design.UITypeEditorEditStyle.DropDown, ed.GetEditStyle(null));
+        Assert.Equal(Color.White, ed.EditValue(null, new NxEditorService(), Color.Blue));
     }
 
     [Fact]
@@ -360,6 +381,11 @@ public class NorterexTests
             Assert.Equal(16, s.IconsSmall[0].Width);
         }
         File.Delete(file);
+        // The .NET Framework reference System.dll that the build uses carries 11 icon groups.
+        string nuget = Environment.GetEnvironmentVariable("NUGET_PACKAGES") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".nuget/packages");
+        Icon[] large = Norterex.Drawing.IconHandler.IconsFromFile(Path.Combine(nuget, "microsoft.netframework.referenceassemblies.net48/1.0.3/build/.NETFramework/v4.8/System.dll"), Norterex.Drawing.IconSize.Large);
+        Assert.Equal(11, large.Length);
+        Assert.Equal(32, large[10].Width);
     }
 
     [Fact]
