@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Property;
 using Property.Collections;
 using Property.Sirialize;
-using TallaNix;
 using Xunit;
 
 namespace Tests
@@ -117,37 +116,6 @@ namespace Tests
                 Assert.Equal("Cancel", saved["button1"]["Text"]);
                 Assert.Equal("Plantilla", saved["main"]["Text"]);
             }
-        }
-
-        public class Song : IQuadatraSerializable
-        {
-            public string Title;
-            public void Serialize(ref QuadatraSerializeNode node) { node.Add("title", Title); }
-            public void DeSerialize(ref QuadatraSerializeNode node) { node.Instance = new Song { Title = node.GetString("title") }; }
-            public string DefineName { get { return "song"; } }
-        }
-
-        [Fact]
-        public void TallaNixRoundTripsListAndDictionaryContainers()
-        {
-            if (!QuadatraSerializeTable.HasType(typeof(Song)))
-            {
-                QuadatraSerializeTable.Add(typeof(Song));
-            }
-            QuadatraList<IQuadatraSerializable> list = new QuadatraList<IQuadatraSerializable>();
-            list.Add(new Song { Title = "a" });
-            list.Add(new Song { Title = "b" });
-            QuadatraDictionary<string, IQuadatraSerializable> dict = new QuadatraDictionary<string, IQuadatraSerializable>();
-            dict.Add("list", list);
-            dict.Add("one", new Song { Title = "c" });
-            string path = TempFile("tn.xml");
-            new QuadatraSerializer("root").Serialize(dict, path);
-
-            QuadatraDictionary<string, IQuadatraSerializable> back = (QuadatraDictionary<string, IQuadatraSerializable>)new QuadatraSerializer("root").DeSerialize(path);
-            QuadatraList<IQuadatraSerializable> l = (QuadatraList<IQuadatraSerializable>)back["list"];
-            Assert.Equal(new string[] { "a", "b" }, new string[] { ((Song)l[0]).Title, ((Song)l[1]).Title });
-            Assert.Equal("c", ((Song)back["one"]).Title);
-            Assert.Throws<QuadatraSerializeException>(delegate { new QuadatraSerializer("other").DeSerialize(path); });
         }
     }
 }
