@@ -1064,6 +1064,9 @@ namespace Norterex.Controls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            // From the finalizer thread only the base releases its own handle; the menus and
+            // timers below belong to the UI thread.
+            if (!disposing) { base.Dispose(disposing); return; }
             if (_le != null)
                 _le.Dispose();
             _le = null;

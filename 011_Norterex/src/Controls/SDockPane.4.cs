@@ -55,6 +55,7 @@ namespace Norterex.Controls
 		private SDockDirection _splitDire;
 		private Point _splitStart;
 		private int _splitMoved;
+		private static int _paneCount;
 		#endregion
 
 		[DllImport("user32.dll")]
@@ -65,7 +66,8 @@ namespace Norterex.Controls
 			this.components = new Container();
 			this.SuspendLayout();
 			this.SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
-			this.Name = "SDockPane";
+			// Bay.Panes[name] で引けるよう、ペインごとに違う名前にします
+			this.Name = "SDockPane" + (++_paneCount);
 			this.ResumeLayout(false);
 		}
 

@@ -259,7 +259,7 @@ namespace Norterex.Controls
 					}
 				}
 			}
-			int pos = Vertical ? Padding.Top : Padding.Left;
+			int pos = Padding.Left;
 			Image img = TitleImage;
 			if (img != null)
 			{
@@ -270,13 +270,20 @@ namespace Norterex.Controls
 			if (!ShowText) return;
 			Brush tb = hiding && pane != null ? (Brush)pane.ForeColor2Brush : null;
 			using (SolidBrush own = new SolidBrush(ForeColor))
-			using (StringFormat sf = new StringFormat())
+			using (StringFormat sf = new StringFormat(StringFormatFlags.NoWrap))
 			{
 				sf.Trimming = StringTrimming.EllipsisCharacter;
-				sf.FormatFlags = StringFormatFlags.NoWrap | (Vertical ? StringFormatFlags.DirectionVertical : 0);
 				sf.LineAlignment = StringAlignment.Center;
-				RectangleF tr = Vertical ? new RectangleF(0, pos, Width, Height - pos) : new RectangleF(pos, 0, Width - pos, Height);
+				RectangleF tr = new RectangleF(pos, 0, Width - pos, Height);
+				if (Vertical)
+				{
+					// 縦のタブは90度回して上から下へ書きます
+					g.TranslateTransform(Width, 0);
+					g.RotateTransform(90);
+					tr = new RectangleF(pos, 0, Height - pos, Width);
+				}
 				g.DrawString(_page.Text, Font, tb ?? own, tr, sf);
+				g.ResetTransform();
 			}
 		}
 
