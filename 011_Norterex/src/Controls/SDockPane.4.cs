@@ -115,7 +115,7 @@ namespace Norterex.Controls
 		/// <summary>
 		/// tpをこのペインから外して新しいペインに入れます。keepUpdateがtrueなら新しいペインは
 		/// BeginUpdate状態のまま返るので、呼び出し側がEndUpdateします。onPageZeroがfalseなら
-		/// このペインが空になっても閉じません。
+		/// 空になったフローティングのフォームは閉じず、呼び出し側が閉じます。
 		/// </summary>
 		internal SDockPane GetNewTabPane(SDockTabPage tp, bool keepUpdate, bool onPageZero)
 		{
@@ -123,7 +123,7 @@ namespace Norterex.Controls
 			np.Size = this.Size;
 			if (keepUpdate) np.BeginUpdate();
 			bool suspend = _tps.SuspendOnPage0;
-			_tps.SuspendOnPage0 = suspend || !onPageZero;
+			_tps.SuspendOnPage0 = suspend || (!onPageZero && Parent is SDockForm);
 			BeginUpdate();
 			_tps.Remove(tp);
 			EndUpdate();
@@ -131,8 +131,6 @@ namespace Norterex.Controls
 			np.Add(tp);
 			if (EAfterCreatePane != null)
 				EAfterCreatePane(this, new ChangedPaneCompositionEventArgs(this, np));
-			if (onPageZero && _tps != null && _tps.Count == 0 && !suspend)
-				OnPageZero();
 			return np;
 		}
 		#endregion
