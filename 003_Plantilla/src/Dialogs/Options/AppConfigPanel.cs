@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using CommonControl.Dialogs.Option.Intefaces;
 using CommonControl.Dialogs.Option;
 using Property;
-using PerspectiveForm;
+using SDockBayStyle = Plantilla.PerspectiveForm.SDockBayStyle;
 
 namespace Plantilla.Dialogs.Options
 {
