@@ -291,6 +291,7 @@ namespace Plantilla
             // 
             // tsContainer.TopToolStripPanel
             // 
+            this.tsContainer.TopToolStripPanel.AutoSize = false;
             this.tsContainer.TopToolStripPanel.Controls.Add(this.msMain);
             this.tsContainer.TopToolStripPanel.Controls.Add(this.tsMain);
             this.tsContainer.TopToolStripPanel.Controls.Add(this.tsPerspective);
