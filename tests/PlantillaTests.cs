@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -39,6 +41,8 @@ namespace Tests
         }
 
         /// <summary>Answers the next modal window (a message box or dialog) with the given result.</summary>
+        static string _answered;
+
         static void Answer(DialogResult result)
         {
             Timer t = new Timer();
@@ -47,7 +51,7 @@ namespace Tests
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f.Modal) { t.Stop(); f.DialogResult = result; return; }
+                    if (f.Modal) { t.Stop(); _answered = f.GetType().Name; f.DialogResult = result; return; }
                 }
             };
             t.Start();
@@ -168,6 +172,118 @@ namespace Tests
                 Call(f, "loadConfig", path);
                 Assert.Equal("hello", ((TemplatePage)Editor(f).TabPages[0]).FormatBox.Text);
                 Assert.Equal(new List<string> { "エディタ" }, Tabs(f));
+            }
+        }
+    
+        [Fact]
+        public void TheEditorAddsTabsAndInsertsFunctionsWithItsButtons()
+        {
+            if (!Child.IsChild) { Child.Run(GetType(), "TheEditorAddsTabsAndInsertsFunctionsWithItsButtons"); return; }
+            using (PerspectiveForm f = Start())
+            {
+                ShowView(f, "エディタ");
+                Answer(DialogResult.OK);
+                EditorButton(f, "newTab").PerformClick();
+                TemplateTab tab = Editor(f);
+                Assert.Equal("Template2", ((TemplatePage)tab.TabPages[1]).PageName);
+                tab.SelectedIndex = 1;
+
+                ShowView(f, "関数");
+                ListView functions = (ListView)f.Views["関数"];
+                Assert.Contains("ToUpper", Texts(functions));
+                foreach (ListViewItem i in functions.Items) i.Selected = i.Text.StartsWith("ToUpper(");
+                Call(functions, "FunctionView_DoubleClick", null, EventArgs.Empty);
+                FormatBox box = ((TemplatePage)tab.TabPages[1]).FormatBox;
+                Assert.StartsWith("${SUtil.ToUpper(", box.Text);
+
+                box.SelectAll();
+                EditorButton(f, "cut").PerformClick();
+                Assert.Equal("", box.Text);
+                EditorButton(f, "paste").PerformClick();
+                Assert.StartsWith("${SUtil.ToUpper(", box.Text);
+            }
+        }
+
+        static string Texts(ListView view)
+        {
+            string s = "";
+            foreach (ListViewItem i in view.Items) s += i.Text + "|" + i.SubItems[1].Text + "\n";
+            return s;
+        }
+
+        class Names : IDBSource
+        {
+            DataTable _table = new DataTable("name");
+            public Names()
+            {
+                _table.Columns.Add("Name");
+                _table.Columns.Add("Age");
+                _table.Rows.Add("Taro", "20");
+                _table.Rows.Add("Hanako", "22");
+            }
+            public DataTable DataSource { get { return _table; } }
+            public string TableName { get { return _table.TableName; } }
+        }
+
+        [Fact]
+        public void AnItemHandedInIsListedAndItsRowsAreWritten()
+        {
+            if (!Child.IsChild) { Child.Run(GetType(), "AnItemHandedInIsListedAndItsRowsAreWritten"); return; }
+            using (PerspectiveForm f = Start())
+            {
+                IHost host = Field<Plantilla.Perspectives.Perspective>(f, "_showPerspective");
+                host.addItem("name", new Names());
+                TreeView items = (TreeView)f.Views["アイテム"];
+                Assert.Equal("name", items.Nodes[0].Text);
+                Assert.Equal(new string[] { "Name", "Age" }, new string[] { items.Nodes[0].Nodes[0].Text, items.Nodes[0].Nodes[1].Text });
+
+                ShowView(f, "エディタ");
+                FormatBox box = ((TemplatePage)Editor(f).TabPages[0]).FormatBox;
+                items.SelectedNode = items.Nodes[0];
+                Call(items, "ItemView_DoubleClick", null, EventArgs.Empty);
+                box.Text = box.Text.Replace("\n#end", "${name.Name}=${name.Age};\n#end");
+                host.templateAnalyzer("out", box.Text);
+                TabControl console = Field<TabControl>(f.Views["コンソール"], "consoleTab");
+                Assert.Equal(" Taro=20;\n Hanako=22;\n", ((FormatBox)console.TabPages["out"].Controls[0]).Text.Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void TheOptionDialogAppliesTheStyleAndTheEmphasis()
+        {
+            if (!Child.IsChild) { Child.Run(GetType(), "TheOptionDialogAppliesTheStyleAndTheEmphasis"); return; }
+            using (PerspectiveForm f = Start())
+            using (Plantilla.Dialogs.OptionDialog od = new Plantilla.Dialogs.OptionDialog(f, f.Views))
+            {
+                od.Show();
+                Application.DoEvents();
+                TreeView tree = Field<TreeView>(od, "contentsList");
+                Assert.Equal("基本設定", tree.Nodes[0].Text);
+                Field<RadioButton>(Field<object>(od, "_panel"), "chkBlackAndBlack").Checked = true;
+                Field<Button>(od, "btnApply").PerformClick();
+                Assert.Equal(Color.DarkGray, Field<Plantilla.Perspectives.Perspective>(f, "_showPerspective").sDockBay.TabActiveColor);
+
+                tree.SelectedNode = tree.Nodes[tree.Nodes.Count - 1].Nodes[0];
+                Addin.Utilitys.EmphasisSetting setting = Field<Addin.Utilitys.EmphasisSetting>(Field<object>(od, "_panel"), "_emphasisSetting");
+                setting.Item = Color.Red;
+                Call(Field<object>(od, "_panel"), "propertyGridEx1_PropertyValueChanged", null, null);
+                Field<Button>(od, "btnOk").PerformClick();
+                Assert.Equal(Color.Red, Field<Addin.Utilitys.EmphasisSetting>(Editor(f), "_emphasisSetting").Item);
+            }
+        }
+
+        [Fact]
+        public void TheVersionDialogAndHelpOpen()
+        {
+            if (!Child.IsChild) { Child.Run(GetType(), "TheVersionDialogAndHelpOpen"); return; }
+            using (PerspectiveForm f = Start())
+            {
+                Answer(DialogResult.OK);
+                Call(f, "msVersion_Click", null, null);
+                Assert.Equal("VersionDialog", _answered);
+                Answer(DialogResult.OK);
+                Call(f, "msContents_Click", null, null);
+                Assert.Equal("MessageBoxForm", _answered);
             }
         }
     }

@@ -307,12 +307,10 @@ namespace Plantilla.Perspectives
             if (Cache.Item.ContainsKey(name))
             {
                 Cache.Item.Remove(name);
-                // _ItemChange has no null check, so adding an item throws when nobody subscribes
-                // to ItemChange.
-                _ItemChange(this, new ItemChangeEventArg(name, null));
+                if (_ItemChange != null) _ItemChange(this, new ItemChangeEventArg(name, null));
             }
             Cache.Item.Add(name, Idb);
-            _ItemChange(this, new ItemChangeEventArg(name, Idb));
+            if (_ItemChange != null) _ItemChange(this, new ItemChangeEventArg(name, Idb));
         }
 
         public void addToolStrip(ToolStrip ts)

@@ -122,6 +122,7 @@ namespace Norterex.Controls
 			index = Math.Max(0, Math.Min(index, _items.Count));
 			if (_selected >= index) _selected++;
 			_items.Insert(index, item);
+			if (doSelect || _selected < 0) _selected = index;
 			_pane.SuspendHandleCollection();
 			item.Visible = false;
 			_pane.Controls.Add(item);
@@ -134,7 +135,6 @@ namespace Norterex.Controls
 			item.LineColor = _pane.TabLineColor;
 			item.ActiveColor = _pane.TabActiveColor;
 			item.Button.AllowDrop = _pane.AllowDrop;
-			if (doSelect || _selected < 0) _selected = index;
 		}
 
 		public bool Remove(SDockTabPage item)
