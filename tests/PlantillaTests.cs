@@ -263,6 +263,15 @@ namespace Tests
                 Field<Button>(od, "btnApply").PerformClick();
                 Assert.Equal(Color.DarkGray, Field<Plantilla.Perspectives.Perspective>(f, "_showPerspective").sDockBay.TabActiveColor);
 
+                tree.SelectedNode = tree.Nodes[1];
+                CheckBox association = Field<CheckBox>(Field<object>(od, "_panel"), "subkey");
+                association.Checked = true;
+                Field<Button>(od, "btnApply").PerformClick();
+                Assert.Equal("IL設定ファイル", Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(Application.ProductName).GetValue(""));
+                association.Checked = false;
+                Field<Button>(od, "btnApply").PerformClick();
+                Assert.Null(Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(".ilp"));
+
                 tree.SelectedNode = tree.Nodes[tree.Nodes.Count - 1].Nodes[0];
                 Addin.Utilitys.EmphasisSetting setting = Field<Addin.Utilitys.EmphasisSetting>(Field<object>(od, "_panel"), "_emphasisSetting");
                 setting.Item = Color.Red;
