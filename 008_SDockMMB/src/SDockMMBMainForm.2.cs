@@ -7,13 +7,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 
 using Norterex.Controls;
-using SDockMMBManager;
-using SDockMMBSerializer;
-using RegexForm;
-using SDockRichTextForm;
-using SDockWebBrowserForm;
-using SDockMediaPlayerForm;
-using SDockPictureViewerForm;
 
 namespace SDockMMB
 {

@@ -8,10 +8,7 @@ using System.Web;
 using System.Windows.Forms;
 
 using Norterex.Controls;
-using Norterex.Util;
-using Norterex.Win32Api;
 
-using Settings = SDockMMB.Properties.Settings;
 
 namespace SDockMMB
 {
@@ -480,7 +477,7 @@ namespace SDockMMB
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void _ProperyGrid_UpdatedGridItems(object sender, EventArgs e) {
+        void _ProperyGrid_UpdatedGridAppearance(object sender, EventArgs e) {
 
             //Initを経由しなければならない機能に対応しない為、これだけにする
             this.ApplyAppearance();

@@ -759,6 +759,7 @@ namespace SDockMMB
                     }
                 }
             }
+            _ProperyGrid_UpdatedGridAppearance(sender, e);
         }
 
         private SDockPane CreateEventLog()

@@ -206,15 +206,10 @@ namespace SDockMMB
 		private bool _menuStripOpened;
 		private string _lastClickedLink;
 
-		private int _lastImgSize;
 		private Size _lastSizeFavorites;
-		private Size _lstTSSize;
-		private Size _lastToolStripInPageSize;
-		private int _lastTSiPRgt;
-		private int _lastTSiPBtm;
 
 		//マウスのジェスチャー保存用
-		private MouseGesture _lastGesture;
+		private MouseGesture2 _lastGesture;
 		private System.Windows.Forms.MouseButtons _lastDragMouseBtn;
 		private int _maxPageCount;
 		/// <summary>

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 using AxWMPLib;
 
-namespace SDockSample
+namespace SDockMMB
 {
 	/// <summary>
 	/// Hosts the Windows Media Player control and plays entries from a PlayListView, moving to the
@@ -50,6 +50,58 @@ namespace SDockSample
 			// Auto-advance depends on this handler.
 			this.axWindowsMediaPlayer1.PlayStateChange += axWindowsMediaPlayer1_PlayStateChange;
 			this.axWindowsMediaPlayer1.GotFocus += axWindowsMediaPlayer1_GotFocus;
+			this.axWindowsMediaPlayer1.PlayStateChange += axWindowsMediaPlayer1_Playing;
+		}
+
+		FileInfo _fInfo;
+		/// <summary>
+		/// 再生しているファイルが変わった時に発生します（FInfo がそのファイル）
+		/// </summary>
+		public event EventHandler ChangedPlayFile;
+
+		/// <summary>
+		/// 再生しているファイル
+		/// </summary>
+		public FileInfo FInfo
+		{
+			get { return _fInfo; }
+		}
+
+		public static List<string> LoadableExtentions
+		{
+			get { return _ptnList; }
+		}
+
+		/// <summary>
+		/// ファイルを再生する
+		/// </summary>
+		public void LoadFrom(FileInfo fi)
+		{
+			if (fi != null && fi.Exists)
+			{
+				this.axWindowsMediaPlayer1.URL = fi.FullName;
+			}
+		}
+
+		/// <summary>
+		/// ファイルを開くダイアログで選んだファイルを再生する
+		/// </summary>
+		public void LoadFromOpenFileDialog()
+		{
+			ファイルを開くToolStripMenuItem_Click(this, EventArgs.Empty);
+		}
+
+		void axWindowsMediaPlayer1_Playing(object sender, AxWMPLib._WMPOCXEvents_PlayStateChangeEvent e)
+		{
+			string url = this.axWindowsMediaPlayer1.URL;
+			if (e.newState == 3 && url.Length > 0 && (_fInfo == null || _fInfo.FullName != Path.GetFullPath(url)))
+			{
+				_fInfo = new FileInfo(url);
+				if (ChangedPlayFile != null)
+				{
+					ChangedPlayFile(this, EventArgs.Empty);
+				}
+			}
 		}
 
 		void axWindowsMediaPlayer1_GotFocus(object sender, EventArgs e)

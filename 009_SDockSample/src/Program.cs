@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using SDockMMB;
 
 namespace SDockSample
 {
@@ -17,7 +18,7 @@ namespace SDockSample
 			// application ends.
 			try
 			{
-				Application.Run(new MainForm());
+				Application.Run(new SDockMMBMainForm());
 			}
 			catch (Exception ex)
 			{

@@ -1,4 +1,4 @@
-namespace SDockSample.Properties
+namespace SDockMMB.Properties
 {
   using System.CodeDom.Compiler;
   using System.ComponentModel;
@@ -32,7 +32,7 @@ namespace SDockSample.Properties
       {
         if (object.ReferenceEquals(resourceMan, null))
         {
-          ResourceManager temp = new ResourceManager("SDockSample.Properties.Resources", typeof(Resources).Assembly);
+          ResourceManager temp = new ResourceManager("SDockMMB.Properties.Resources", typeof(Resources).Assembly);
           resourceMan = temp;
         }
         return resourceMan;
@@ -195,5 +195,24 @@ namespace SDockSample.Properties
         return ((System.Drawing.Icon)(obj));
       }
     }
+
+    // Icons read by SDockMMB.
+    internal static System.Drawing.Icon Back { get { return (System.Drawing.Icon)ResourceManager.GetObject("Back", resourceCulture); } }
+    internal static System.Drawing.Icon Block { get { return (System.Drawing.Icon)ResourceManager.GetObject("Block", resourceCulture); } }
+    internal static System.Drawing.Icon Check { get { return (System.Drawing.Icon)ResourceManager.GetObject("Check", resourceCulture); } }
+    internal static System.Drawing.Icon Configurator { get { return (System.Drawing.Icon)ResourceManager.GetObject("Configurator", resourceCulture); } }
+    internal static System.Drawing.Icon Desktop_Windows { get { return (System.Drawing.Icon)ResourceManager.GetObject("Desktop_Windows", resourceCulture); } }
+    internal static System.Drawing.Icon Error { get { return (System.Drawing.Icon)ResourceManager.GetObject("Error", resourceCulture); } }
+    internal static System.Drawing.Icon Forward { get { return (System.Drawing.Icon)ResourceManager.GetObject("Forward", resourceCulture); } }
+    internal static System.Drawing.Icon Help { get { return (System.Drawing.Icon)ResourceManager.GetObject("Help", resourceCulture); } }
+    internal static System.Drawing.Icon Internet { get { return (System.Drawing.Icon)ResourceManager.GetObject("Internet", resourceCulture); } }
+    internal static System.Drawing.Icon Printer { get { return (System.Drawing.Icon)ResourceManager.GetObject("Printer", resourceCulture); } }
+    internal static System.Drawing.Icon Refresh { get { return (System.Drawing.Icon)ResourceManager.GetObject("Refresh", resourceCulture); } }
+    internal static System.Drawing.Icon Save { get { return (System.Drawing.Icon)ResourceManager.GetObject("Save", resourceCulture); } }
+    internal static System.Drawing.Icon Search { get { return (System.Drawing.Icon)ResourceManager.GetObject("Search", resourceCulture); } }
+    internal static System.Drawing.Icon StandardOrange_Favorites { get { return (System.Drawing.Icon)ResourceManager.GetObject("StandardOrange_Favorites", resourceCulture); } }
+    internal static System.Drawing.Icon standardOrange_Folder_Closed { get { return (System.Drawing.Icon)ResourceManager.GetObject("standardOrange_Folder_Closed", resourceCulture); } }
+    internal static System.Drawing.Icon standardOrange_Folder_Opened { get { return (System.Drawing.Icon)ResourceManager.GetObject("standardOrange_Folder_Opened", resourceCulture); } }
+    internal static System.Drawing.Icon standardOrange_MyWindowsMedia { get { return (System.Drawing.Icon)ResourceManager.GetObject("standardOrange_MyWindowsMedia", resourceCulture); } }
   }
 }
