@@ -1020,11 +1020,11 @@ namespace SDockMMB
 
                 Process p = Process.GetCurrentProcess();
 
-                int i = p.MaxWorkingSet.ToInt32();
+                long i = p.WorkingSet64;
 
-                // The working set is trimmed only when the maximum working set exceeds 1,280,000
-                // bytes. Passing -1 for both sizes asks Windows to remove as many pages as it can
-                // from the process working set.
+                // The working set is trimmed only when it exceeds 1,280,000 bytes. Passing -1 for
+                // both sizes asks Windows to remove as many pages as it can from the process
+                // working set.
                 if (i > (1280000)) {
 
                     SetProcessWorkingSetSize(p.Handle, -1, -1);

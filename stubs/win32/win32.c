@@ -1,0 +1,12 @@
+/* Stands in for the user32, kernel32 and inetcpl.cpl calls of SDockMMB that Mono lacks: there are no Win32 windows or IE here, so each answers as Windows does when it has nothing to give. */
+#include <stdint.h>
+
+intptr_t SendMessage(void *hwnd, int msg, intptr_t wparam, intptr_t lparam) { return 0; }
+int GetWindowLong(void *hwnd, int index) { return 0; }
+int ShowScrollBar(void *hwnd, int bar, int show) { return 0; }
+void *GetWindow(void *hwnd, int cmd) { return 0; }
+void *FindWindow(const char *cls, const char *name) { return 0; }
+void *FindWindowEx(void *parent, void *after, const char *cls, const char *name) { return 0; }
+void GetClassName(int hwnd, char *buf, int max) { if (buf != 0 && max > 0) buf[0] = 0; }
+int SetProcessWorkingSetSize(void *process, int min, int max) { return 1; }
+int LaunchInternetControlPanel(void *hwnd) { return 0; }
