@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Norterex.Controls;
+using Norterex.Serialization;
 
 namespace SDockMMB
 {
@@ -1072,14 +1073,231 @@ namespace SDockMMB
             }
         }
 
+        /// <summary>
+        /// フォームの状態を file に、SDockBay のレイアウトを file + ".layout" に保存します。
+        /// </summary>
         private void SerializeWindow(string file)
         {
-            throw new NotImplementedException();
+            MainFormState st = new MainFormState();
+            st.Style = _bayStyle;
+            st.FormRect = WindowState == FormWindowState.Normal ? Bounds : RestoreBounds;
+            st.WindowState = WindowState;
+            st.BlockLogging = BlockLogging;
+            st.EnabledHoverSelect = mTSMenuSSMHover.Checked;
+            st.HoverSelTime = mTSMenuSSSMHoverTime.SelectedIndex;
+            st.HoverSelRange = mTSMenuSSSMHoverSize.SelectedIndex;
+            st.MaxPageCount = _maxPageCount;
+            st.KeySetting = _setKey;
+            st.AllowScript = AllowScript;
+            st.AllowActiveX = AllowActiveX;
+            foreach (object o in mTSComboAddress.Items)
+            {
+                st.AddressList.Add(o.ToString());
+            }
+            foreach (object o in mTSComboSrch.Items)
+            {
+                st.SearchList.Add(o.ToString());
+            }
+            SetKeywordForToolStrip();
+            new QuadatraSerializer("sdmmb").Serialize(st, file);
+            using (SDockBayConfig cfg = new SDockBayConfig(sDockBay))
+            {
+                using (FileStream fs = new FileStream(file + ".layout", FileMode.Create, FileAccess.Write))
+                {
+                    cfg.WriteToSoap(fs);
+                }
+            }
         }
 
+        /// <summary>
+        /// SerializeWindow で保存した状態とレイアウトを読み込み、ページを Keyword から作り直します。
+        /// 成功すれば ""、失敗すればエラーの説明を返します。
+        /// </summary>
         private string DeserilizeWindow(string file, bool showProgress)
         {
-            throw new NotImplementedException();
+            ProgressDialog pd = showProgress ? new ProgressDialog() : null;
+            try
+            {
+                if (pd != null)
+                {
+                    pd.Show(this);
+                    pd.StatusText = file;
+                }
+                MainFormState st = (MainFormState)new QuadatraSerializer("sdmmb").DeSerialize(file);
+                _bayStyle = st.Style;
+                if (!st.FormRect.IsEmpty)
+                {
+                    Bounds = st.FormRect;
+                }
+                WindowState = st.WindowState;
+                BlockLogging = st.BlockLogging;
+                mTSMenuSSMHover.Checked = st.EnabledHoverSelect;
+                mTSMenuSSSMHoverTime.SelectedIndex = st.HoverSelTime;
+                mTSMenuSSSMHoverSize.SelectedIndex = st.HoverSelRange;
+                _maxPageCount = st.MaxPageCount;
+                if (st.KeySetting != null)
+                {
+                    _setKey = st.KeySetting;
+                }
+                AllowScript = st.AllowScript;
+                AllowActiveX = st.AllowActiveX;
+                mTSComboAddress.Items.AddRange(st.AddressList.ToArray());
+                mTSComboSrch.Items.AddRange(st.SearchList.ToArray());
+                using (FileStream fs = new FileStream(file + ".layout", FileMode.Open, FileAccess.Read))
+                {
+                    using (SDockBayConfig cfg = SDockBayConfig.ReadFromSoap(fs))
+                    {
+                        _suspendCheckMaxPageCnt++;
+                        try
+                        {
+                            foreach (SDockPaneConfig pc in cfg.AllPanes)
+                            {
+                                foreach (SDockTabPageInfo pi in pc.PageList)
+                                {
+                                    SDockTabPage page = CreatePageFromKeyword(pi.Keyword);
+                                    if (page != null)
+                                    {
+                                        pi.SetInstance(page);
+                                    }
+                                    if (pd != null)
+                                    {
+                                        pd.AddProgress(1.0 / Math.Max(1, pc.PageList.Count * cfg.AllPanes.Count));
+                                    }
+                                }
+                            }
+                        }
+                        finally
+                        {
+                            _suspendCheckMaxPageCnt--;
+                        }
+                        if (!sDockBay.LoadFrom(cfg))
+                        {
+                            return Environment.NewLine + file + ".layout";
+                        }
+                        foreach (SDockTabPage tp in cfg.TrashAllTabPages)
+                        {
+                            if (tp.Parent == null && tp != _pageEventLog && tp != _pageToolStrip && tp != _pageFavorites && !_itemPlayList.Contains(tp))
+                            {
+                                DisposeUnusedPage(tp);
+                            }
+                        }
+                    }
+                }
+                mTSMenuSVEventLog.Checked = _pageEventLog.Parent != null;
+                mTSMenuSVToolStrip.Checked = _pageToolStrip.Parent != null;
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return Environment.NewLine + ex.Message;
+            }
+            finally
+            {
+                if (pd != null)
+                {
+                    pd.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 保存されていたページの Keyword からページを作ります（作れない時は null）。
+        /// </summary>
+        private SDockTabPage CreatePageFromKeyword(string key)
+        {
+            if (key == "Property")
+            {
+                mTSMenuSVProperty.Checked = true;
+                return GetPropertyGridPage();
+            }
+            if (key.StartsWith("EventLog"))
+            {
+                return _pageEventLog;
+            }
+            if (key.StartsWith("ToolStrip"))
+            {
+                _pageToolStrip.Keyword = key;
+                BeforeToolStripInPageOpen(key);
+                return _pageToolStrip;
+            }
+            if (key == "Favorites")
+            {
+                return GetFavoritesPage(true);
+            }
+            if (key == "PlayList")
+            {
+                mTSMenuSVPlayList.Checked = true;
+                return _itemPlayList.Count > 0 ? _itemPlayList[0] : CreatePlayListPage();
+            }
+            SDockTabPage tp = null;
+            string path = null;
+            if (key.StartsWith("Text"))
+            {
+                tp = CreateTextPage();
+                path = key.Substring(4);
+                if (File.Exists(path))
+                {
+                    LoadText(path, tp, false);
+                }
+            }
+            else if (key.StartsWith("Picture"))
+            {
+                tp = CreatePicturePage();
+                ((PictureLoader)tp.FirstChild).LoadFrom(key.Substring(7));
+            }
+            else if (key.StartsWith("Media"))
+            {
+                tp = CreateMediaPage();
+                ((MediaLoader)tp.FirstChild).LoadFrom(new FileInfo(key.Substring(5)));
+            }
+            else if (key.StartsWith("Web"))
+            {
+                tp = CreateWebPage();
+                ExtendedWebBrowser wb = (ExtendedWebBrowser)tp.FirstChild;
+                int t = key.IndexOf("///t/");
+                if (t < 0)
+                {
+                    wb.Navigate(key.Substring(3));
+                }
+                else if (t + 6 < key.Length)
+                {
+                    // 前回のWebページは「WebRestoration」から選んで読み直す
+                    string url = key.Substring(3, t - 3);
+                    SetSecurityValue(wb, key[t + 5]);
+                    tp.Keyword = key;
+                    tp.Text = key.Substring(t + 7);
+                    tp.ToolTipText = url;
+                    ToolStripItem item = mTSDrDBtnWebRes.DropDownItems.Add(tp.Text, _imageList[2]);
+                    item.Tag = tp;
+                    item.Click += delegate
+                    {
+                        wb.Navigate(url);
+                        RemoveWebResItem(tp);
+                    };
+                    mTSDrDBtnWebRes.Visible = true;
+                }
+            }
+            return tp;
+        }
+
+        /// <summary>
+        /// 読み込みで使われなかったページを一覧から外して破棄します。
+        /// </summary>
+        private void DisposeUnusedPage(SDockTabPage tp)
+        {
+            _contentText.Remove(tp);
+            _contentPicture.Remove(tp);
+            _contentMedia.Remove(tp);
+            _contentWeb.Remove(tp);
+            if (tp == _pageTextFirst)
+            {
+                _pageTextFirst = null;
+            }
+            if (tp == _pageProperties)
+            {
+                _pageProperties = null;
+            }
+            tp.Dispose();
         }
 
         #endregion
