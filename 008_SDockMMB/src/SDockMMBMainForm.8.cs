@@ -1099,6 +1099,8 @@ namespace SDockMMB
                 st.SearchList.Add(o.ToString());
             }
             SetKeywordForToolStrip();
+            st.ToolStripManager = new ToolStripManagerEx();
+            st.ToolStripManager.Save(mMenuStrip, mToolStripTool, mToolStripWeb);
             new QuadatraSerializer("sdmmb").Serialize(st, file);
             using (SDockBayConfig cfg = new SDockBayConfig(sDockBay))
             {
@@ -1143,6 +1145,10 @@ namespace SDockMMB
                 AllowActiveX = st.AllowActiveX;
                 mTSComboAddress.Items.AddRange(st.AddressList.ToArray());
                 mTSComboSrch.Items.AddRange(st.SearchList.ToArray());
+                if (st.ToolStripManager != null)
+                {
+                    st.ToolStripManager.Apply(mToolStripContainer, mMenuStrip, mToolStripTool, mToolStripWeb);
+                }
                 using (FileStream fs = new FileStream(file + ".layout", FileMode.Open, FileAccess.Read))
                 {
                     using (SDockBayConfig cfg = SDockBayConfig.ReadFromSoap(fs))
