@@ -79,6 +79,7 @@ namespace SDockMMB
                 File.Delete(s);
             }
             Application.RemoveMessageFilter(this);
+            SplashWindow.Close();
             if (_timerImf2 != null)
             {
                 _timerImf2.Dispose();
