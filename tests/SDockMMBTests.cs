@@ -32,7 +32,9 @@ public class SDockMMBTests
             Assert.DoesNotContain(bay.Panes.SelectMany(p => p), p => p.Keyword == "Property" || p.Keyword == "EventLog");
             MenuStrip menu = Find<MenuStrip>(form);
             Assert.Equal(6, menu.Items.Count);
-            Assert.Equal(3, menu.Parent.Controls.Count);
+            Control[] strips = menu.Parent.Controls.Cast<Control>().OrderBy(c => c.Top).ToArray();
+            Assert.Equal(new[] { "mMenuStrip", "mToolStripTool", "mToolStripWeb" }, strips.Select(c => c.Name).ToArray());
+            Assert.True(strips[0].Bottom <= strips[1].Top && strips[1].Bottom <= strips[2].Top && strips[2].Bottom <= menu.Parent.Height);
             form.Close();
         }
     }

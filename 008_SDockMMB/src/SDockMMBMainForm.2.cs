@@ -152,7 +152,7 @@ namespace SDockMMB
             mToolStripWeb.Padding = new System.Windows.Forms.Padding(0);
             mToolStripWeb.Size = new System.Drawing.Size(712, 25);
             mToolStripWeb.Stretch = true;
-            mToolStripWeb.TabIndex = 1;
+            mToolStripWeb.TabIndex = 4;
             mToolStripWeb.DoubleClick += new System.EventHandler(mToolStrip_DoubleClick);
             // 
             // mTSBtnFavorites
@@ -403,6 +403,8 @@ namespace SDockMMB
             mToolStripContainer.TopToolStripPanel.Controls.Add(mMenuStrip);
             mToolStripContainer.TopToolStripPanel.Controls.Add(mToolStripTool);
             mToolStripContainer.TopToolStripPanel.Controls.Add(mToolStripWeb);
+            // Mono sizes an AutoSize panel as one flowing line; its own layout sets the rows' height
+            mToolStripContainer.TopToolStripPanel.AutoSize = false;
             // 
             // sDockBay
             // 

@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -486,19 +486,22 @@ namespace SDockMMB
             {
                 return;
             }
-            pane.BeginUpdate();
+            List<SDockTabPage> rm = new List<SDockTabPage>();
             for (int i = 0; i < pp.Length; i++)
             {
                 if (!e.CancelPages[i])
                 {
-                    pane.Remove(pp[i]);
-                    if (e.DisposePages[i])
-                    {
-                        pp[i].Dispose();
-                    }
+                    rm.Add(pp[i]);
                 }
             }
-            pane.EndUpdate();
+            pane.RemoveRange(rm.ToArray());
+            for (int i = 0; i < pp.Length; i++)
+            {
+                if (!e.CancelPages[i] && e.DisposePages[i])
+                {
+                    pp[i].Dispose();
+                }
+            }
             sDockBay_AfterCloseTabPageAll(pane, new AfterCloseTabPageEventArgs(keys));
         }
 
