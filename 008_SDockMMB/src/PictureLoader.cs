@@ -165,11 +165,11 @@ namespace SDockMMB
 		}
 		protected override void OnDragEnter(DragEventArgs drgevent)
 		{
-			// FileNameW carries the dropped paths as a string array, and only the first one is
+			// FileDrop carries the dropped paths as a string array, and only the first one is
 			// checked. Without Effect set to Link the drop is refused.
-			if (drgevent.Data.GetDataPresent("FileNameW"))
+			if (drgevent.Data.GetDataPresent(DataFormats.FileDrop))
 			{
-				string[] files = drgevent.Data.GetData("FileNameW") as string[];
+				string[] files = drgevent.Data.GetData(DataFormats.FileDrop) as string[];
 				if (files != null && files.Length > 0)
 				{
 					FileInfo finfo = null;
@@ -199,9 +199,9 @@ namespace SDockMMB
  
 		protected override void OnDragDrop(DragEventArgs drgevent)
 		{
-			if (drgevent.Data.GetDataPresent("FileNameW"))
+			if (drgevent.Data.GetDataPresent(DataFormats.FileDrop))
 			{
-				string[] files = drgevent.Data.GetData("FileNameW") as string[];
+				string[] files = drgevent.Data.GetData(DataFormats.FileDrop) as string[];
 				if (files != null && files.Length > 0)
 				{
 					FileInfo finfo = null;

@@ -343,9 +343,9 @@ namespace SDockMMB
         {
 
             // Only the first dropped path is checked to decide whether a link drop is offered.
-            if (drgevent.Data.GetDataPresent("FileNameW"))
+            if (drgevent.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                string[] str = drgevent.Data.GetData("FileNameW") as string[];
+                string[] str = drgevent.Data.GetData(DataFormats.FileDrop) as string[];
                 if (str != null && str.Length > 0)
                 {
                     FileInfo f = new FileInfo(str[0]);
@@ -360,9 +360,9 @@ namespace SDockMMB
         }
         protected override void OnDragDrop(DragEventArgs drgevent)
         {
-            if (drgevent.Data.GetDataPresent("FileNameW"))
+            if (drgevent.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                string[] str = drgevent.Data.GetData("FileNameW") as string[];
+                string[] str = drgevent.Data.GetData(DataFormats.FileDrop) as string[];
                 if (str != null && str.Length > 0)
                 {
                     FileInfo f = new FileInfo(str[0]);

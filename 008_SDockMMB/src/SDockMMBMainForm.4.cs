@@ -588,10 +588,10 @@ namespace SDockMMB
         /// <param name="e"></param>
         private void rt_DragEnter(object sender, DragEventArgs e)
         {
-            if (e.Data.GetDataPresent("FileNameW"))
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 // Only the first dropped file is considered.
-                string[] dta = e.Data.GetData("FileNameW") as string[];
+                string[] dta = e.Data.GetData(DataFormats.FileDrop) as string[];
                 if (dta != null && dta.Length > 0)
                 {
                     FileInfo fi = null;
@@ -631,9 +631,9 @@ namespace SDockMMB
         /// <param name="e"></param>
         private void rt_DragDrop(object sender, DragEventArgs e)
         {
-            if (e.Data.GetDataPresent("FileNameW"))
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                string[] dta = e.Data.GetData("FileNameW") as string[];
+                string[] dta = e.Data.GetData(DataFormats.FileDrop) as string[];
                 if (dta != null && dta.Length > 0)
                 {
                     FileInfo fi = null;

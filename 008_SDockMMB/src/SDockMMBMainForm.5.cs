@@ -355,8 +355,8 @@ namespace SDockMMB {
 				return;
 			}
 			// Only the first dropped file is used.
-			if (e.Data.GetDataPresent("FileNameW")) {
-				string[] fs = e.Data.GetData("FileNameW") as string[];
+			if (e.Data.GetDataPresent(DataFormats.FileDrop)) {
+				string[] fs = e.Data.GetData(DataFormats.FileDrop) as string[];
 				if (fs != null && fs.Length > 0) {
 					FileInfo fo = null;
 					try {
@@ -387,8 +387,8 @@ namespace SDockMMB {
 		}
 
 		private void pl_DragEnter(object sender, DragEventArgs e) {
-			if (e.Data.GetDataPresent("FileNameW")) {
-				string[] fs = e.Data.GetData("FileNameW") as string[];
+			if (e.Data.GetDataPresent(DataFormats.FileDrop)) {
+				string[] fs = e.Data.GetData(DataFormats.FileDrop) as string[];
 				if (fs != null && fs.Length > 0) {
 					FileInfo fo = null;
 					try {

@@ -562,9 +562,9 @@ namespace SDockMMB
             }
             // Only the first file name is used. A path that FileInfo rejects is passed on as null,
             // and ContentDragDrop receives that null.
-            if (e.Data.GetDataPresent("FileNameW"))
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                string[] arr = e.Data.GetData("FileNameW") as string[];
+                string[] arr = e.Data.GetData(DataFormats.FileDrop) as string[];
                 if (arr != null && arr.Length > 0)
                 {
                     System.IO.FileInfo fileinfo = null;
@@ -608,9 +608,9 @@ namespace SDockMMB
 
         private void ml_DragEnter(object sender, DragEventArgs e)
         {
-            if (e.Data.GetDataPresent("FileNameW"))
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
-                string[] arr = e.Data.GetData("FileNameW") as string[];
+                string[] arr = e.Data.GetData(DataFormats.FileDrop) as string[];
                 if (arr != null && arr.Length > 0)
                 {
                     System.IO.FileInfo fileinfo = null;

@@ -1,4 +1,4 @@
-// Stand-in for AxWMPLib.AxWindowsMediaPlayer (the ActiveX player): a plain Control that keeps URL, play state and play list, and plays no sound.
+// Stand-in for AxWMPLib.AxWindowsMediaPlayer (the ActiveX player): a plain Control that keeps URL, play state and play list, plays no sound and ends each item after a fixed second.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -24,6 +24,8 @@ namespace AxWMPLib
         string _url = "";
         WMPPlayState _playState = WMPPlayState.wmppsUndefined;
         readonly WMPPlaylist _playlist = new WMPPlaylist();
+        readonly Timer _timer = new Timer();
+        bool _loading;
 
         public event _WMPOCXEvents_PlayStateChangeEventHandler PlayStateChange;
 
@@ -31,13 +33,14 @@ namespace AxWMPLib
         {
             BackColor = Color.Black;
             ForeColor = Color.White;
+            _timer.Tick += delegate { Step(); };
         }
 
         public AxHost.State OcxState { get; set; }
 
         public bool stretchToFit { get; set; }
 
-        /// <summary>Setting a URL makes it the whole play list and starts it, as the player does.</summary>
+        /// <summary>Setting a URL makes it the whole play list and starts it from the message loop, as the player does.</summary>
         public string URL
         {
             get { return _url; }
@@ -45,15 +48,47 @@ namespace AxWMPLib
             {
                 _url = value ?? "";
                 _playlist.clear();
-                if (_url.Length == 0)
+                _timer.Stop();
+                _loading = _url.Length > 0;
+                if (!_loading)
                 {
                     SetState(WMPPlayState.wmppsStopped);
                     return;
                 }
                 _playlist.appendItem(_url);
+                _timer.Interval = 1;
+                _timer.Start();
+            }
+        }
+
+        /// <summary>Starts the item that was set, or ends the playing one; a handler may set the next URL while it is transitioning.</summary>
+        void Step()
+        {
+            _timer.Stop();
+            if (_loading)
+            {
+                _loading = false;
                 SetState(WMPPlayState.wmppsTransitioning);
                 SetState(WMPPlayState.wmppsPlaying);
+                _timer.Interval = 1000;
+                _timer.Start();
+                return;
             }
+            SetState(WMPPlayState.wmppsMediaEnded);
+            SetState(WMPPlayState.wmppsTransitioning);
+            if (!_loading)
+            {
+                SetState(WMPPlayState.wmppsStopped);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _timer.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         public WMPPlayState playState
