@@ -8,10 +8,7 @@ using System.Web;
 using System.Windows.Forms;
 
 using Norterex.Controls;
-using Norterex.Util;
-using Norterex.Win32Api;
 
-using Settings = SDockMMB.Properties.Settings;
 
 namespace SDockMMB
 {
@@ -480,7 +477,7 @@ namespace SDockMMB
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void _ProperyGrid_UpdatedGridItems(object sender, EventArgs e) {
+        void _ProperyGrid_UpdatedGridAppearance(object sender, EventArgs e) {
 
             //Initを経由しなければならない機能に対応しない為、これだけにする
             this.ApplyAppearance();
@@ -1023,11 +1020,11 @@ namespace SDockMMB
 
                 Process p = Process.GetCurrentProcess();
 
-                int i = p.MaxWorkingSet.ToInt32();
+                long i = p.WorkingSet64;
 
-                // The working set is trimmed only when the maximum working set exceeds 1,280,000
-                // bytes. Passing -1 for both sizes asks Windows to remove as many pages as it can
-                // from the process working set.
+                // The working set is trimmed only when it exceeds 1,280,000 bytes. Passing -1 for
+                // both sizes asks Windows to remove as many pages as it can from the process
+                // working set.
                 if (i > (1280000)) {
 
                     SetProcessWorkingSetSize(p.Handle, -1, -1);
