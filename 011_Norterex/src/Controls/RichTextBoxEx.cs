@@ -185,10 +185,12 @@ namespace Norterex.Controls
 			this._padding = new Padding(0);
 			this.SuspendLayout();
 			this.InitializeComponent();
+			// The border is set before BeginUpdate creates the handle: changing it afterwards
+			// recreates the window, and Mono leaves the old one on screen.
+			this.BorderStyle = BorderStyle.None;
 			// Inside this update block ShowTrackLine skips its own Invalidate; the outermost
 			// EndUpdate repaints once instead.
 			this.BeginUpdate();
-			this.BorderStyle = BorderStyle.None;
 			this.HideSelection = true;
 			this._showLineIndex = false;
 			this.SetLeftTextBox();
