@@ -150,6 +150,9 @@ namespace SDockMMB {
             this.mEnabledHoverSelect = node.GetBool("enabledhoversel", false);
             // Ends up null when the key is absent or holds another type.
             this.mToolStripManager = node.GetObject("toolstrips", null) as ToolStripManagerEx;
+            this.mMaxPageCount = node.GetInt("maxpagecount", 0);
+            this.mKeySetting = node.GetObject("keysetting", null) as MainFormKeySetting;
+            this.mIESetting = node.GetObject("iesetting", this.mIESetting) as MainFormInternetSetting;
         }
 
 		public void Serialize(ref QuadatraSerializeNode node)
@@ -162,6 +165,9 @@ namespace SDockMMB {
             node.Set(this.mHoverSelTime, "hoverseltime");
             node.Set(this.mHoverSelRange, "hoverselrange");
             node.Set(this.mToolStripManager, "toolstrips");
+            node.Set(this.mMaxPageCount, "maxpagecount");
+            node.Set(this.mKeySetting, "keysetting");
+            node.Set(this.mIESetting, "iesetting");
         }
 	}
 }

@@ -241,6 +241,8 @@ namespace SDockMMB
 
             mTSMenuSVEventLog.Checked = true;
 
+            mTSMenuSVToolStrip.Checked = true;
+
             #region 初期ページの設定
 
             //制御文字を含めないcontrolにしても
@@ -281,6 +283,8 @@ namespace SDockMMB
             var tmi1 = new ToolStripMenuItem("ログのクリア");
 
             tmiEventLogStop = new ToolStripMenuItem("ログを記録しない");
+
+            tmiEventLogStop.Checked = _blockLogging;
 
             tmi1.Click += this.tmiEventLog_Click;
 
@@ -529,8 +533,8 @@ namespace SDockMMB
 
                 _blockLogging = value;
 
-                // The constructor sets BlockLogging before OnLoad creates this menu item, so the
-                // item can still be null when the setter runs.
+                // The constructor sets BlockLogging before OnLoad creates this menu item, which
+                // then takes the value.
                 if (tmiEventLogStop != null) {
 
                     tmiEventLogStop.Checked = value;

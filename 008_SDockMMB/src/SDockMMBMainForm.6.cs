@@ -819,7 +819,7 @@ namespace SDockMMB
             {
                 BeforeToolStripInPageOpen(_pageToolStrip.Keyword);
                 CreateToolStripPane();
-                mTSMenuSVToolStrip.Checked = false;
+                mTSMenuSVToolStrip.Checked = true;
                 return;
             }
             SDockPane pane = _pageToolStrip.Pane;

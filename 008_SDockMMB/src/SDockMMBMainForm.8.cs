@@ -1168,6 +1168,7 @@ namespace SDockMMB
                                     if (page != null)
                                     {
                                         pi.SetInstance(page);
+                                        page.Text = pi.Text;
                                     }
                                     if (pd != null)
                                     {
