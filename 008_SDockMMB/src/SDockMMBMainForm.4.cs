@@ -918,7 +918,8 @@ namespace SDockMMB
                     }
                     // Paste is shown whenever the clipboard holds any format, but it is enabled
                     // only if one of those formats can be pasted into this box.
-                    IDataObject clipdat = System.Windows.Forms.Clipboard.GetDataObject();
+                    // Mono gives null for an empty clipboard where Windows gives an empty data object.
+                    IDataObject clipdat = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject();
                     string[] data = clipdat.GetFormats();
                     bool p = false;
                     int i = 0;
