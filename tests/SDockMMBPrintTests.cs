@@ -13,30 +13,6 @@ using Xunit;
 [Collection("WinForms")]
 public class SDockMMBMediaTests
 {
-    static T Find<T>(Control root) where T : Control
-    {
-        foreach (Control c in root.Controls)
-        {
-            T t = c as T ?? Find<T>(c);
-            if (t != null) return t;
-        }
-        return null;
-    }
-
-    static SDockMMBMainForm Start()
-    {
-        File.Delete(Path.Combine(Application.StartupPath, "AutoDeserialize.sdmmb"));
-        SDockMMBMainForm form = new SDockMMBMainForm();
-        form.Show();
-        Application.DoEvents();
-        return form;
-    }
-
-    static object Call(object o, string name, params object[] args)
-    {
-        return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-    }
-
     // Answers the modal forms that open one after another, the next action for each new one.
     static void OnModals(params Action<Form>[] acts)
     {
@@ -81,17 +57,10 @@ public class SDockMMBMediaTests
         return c.ContextMenuStrip;
     }
 
-    static string TempDir()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "mmb" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        return dir;
-    }
-
     static RichTextBoxEx NewTextPage(SDockMMBMainForm form)
     {
         ((ToolStripButton)form.GetType().GetField("mTSBtnText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
-        SDockPane pane = Find<SDockBay>(form).MainPane;
+        SDockPane pane = SDockMMBTests.Find<SDockBay>(form).MainPane;
         pane.SelectTab(pane.Last());
         return (RichTextBoxEx)pane.Last().FirstChild;
     }
@@ -99,8 +68,8 @@ public class SDockMMBMediaTests
     [Fact]
     public void RichTextColouredFromTheMenuIsSavedAndOpenedBack()
     {
-        string rtf = Path.Combine(TempDir(), "memo.rtf");
-        using (SDockMMBMainForm form = Start())
+        string rtf = Path.Combine(SDockMMBTests.TempDir(), "memo.rtf");
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             RichTextBoxEx rt = NewTextPage(form);
             rt.AppendText("red words");
@@ -127,7 +96,7 @@ public class SDockMMBMediaTests
     [Fact]
     public void TextPageMenuSetsFontWordWrapAndTabWidth()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             RichTextBoxEx rt = NewTextPage(form);
             rt.AppendText("abc");
@@ -156,13 +125,13 @@ public class SDockMMBMediaTests
     [Fact]
     public void MediaFileOpensIntoAMediaPageAndIsAddedToThePlayList()
     {
-        string dir = TempDir(), mp3 = Path.Combine(dir, "song.mp3"), wav = Path.Combine(dir, "tune.wav");
+        string dir = SDockMMBTests.TempDir(), mp3 = Path.Combine(dir, "song.mp3"), wav = Path.Combine(dir, "tune.wav");
         File.WriteAllText(mp3, "");
         File.WriteAllText(wav, "");
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             ((ToolStripButton)form.GetType().GetField("mTSBtnMedia", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
-            SDockPane pane = Find<SDockBay>(form).MainPane;
+            SDockPane pane = SDockMMBTests.Find<SDockBay>(form).MainPane;
             SDockTabPage tp = pane.Last();
             pane.SelectTab(tp);
             OnModals(FileName(mp3));
@@ -171,8 +140,8 @@ public class SDockMMBMediaTests
             while (tp.Text != "song" && DateTime.Now < end) Application.DoEvents();
             Assert.Equal("Media" + mp3, tp.Keyword);
 
-            Call(form, "EventmTSMenuPlayList_Click", null, EventArgs.Empty);
-            PlayListView lv = Find<PlayListView>(form);
+            SDockMMBTests.Call(form, "EventmTSMenuPlayList_Click", null, EventArgs.Empty);
+            PlayListView lv = SDockMMBTests.Find<PlayListView>(form);
             OnModals(FileName(wav));
             Item(Menu(lv), "ファイルを追加").PerformClick();
             Assert.Equal(wav, lv[0].FullName);
@@ -208,10 +177,10 @@ public class SDockMMBMediaTests
     [Fact]
     public void PrintLaysOutTextAndPicturePages()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
-            Call(form, "EventmTSMenuSCText_Click", null, EventArgs.Empty);
-            SDockPane pane = Find<SDockBay>(form).MainPane;
+            SDockMMBTests.Call(form, "EventmTSMenuSCText_Click", null, EventArgs.Empty);
+            SDockPane pane = SDockMMBTests.Find<SDockBay>(form).MainPane;
             pane.SelectTab(pane.Last());
             RichTextBoxEx rt = (RichTextBoxEx)pane.Last().FirstChild;
             rt.Text = string.Join("\n", Enumerable.Range(0, 200).Select(i => "line " + i).ToArray());
@@ -223,7 +192,7 @@ public class SDockMMBMediaTests
                 using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.Red);
                 b.Save(png, ImageFormat.Png);
             }
-            Call(form, "EventmTSMenuSCPic_Click", null, EventArgs.Empty);
+            SDockMMBTests.Call(form, "EventmTSMenuSCPic_Click", null, EventArgs.Empty);
             pane.SelectTab(pane.Last());
             PictureLoader pl = (PictureLoader)pane.Last().FirstChild;
             OnModals(FileName(png));

@@ -12,7 +12,7 @@ using Xunit;
 [Collection("WinForms")]
 public class SDockMMBTests
 {
-    static T Find<T>(Control root) where T : Control
+    internal static T Find<T>(Control root) where T : Control
     {
         foreach (Control c in root.Controls)
         {
@@ -22,7 +22,7 @@ public class SDockMMBTests
         return null;
     }
 
-    static SDockMMBMainForm Start()
+    internal static SDockMMBMainForm Start()
     {
         File.Delete(Path.Combine(Application.StartupPath, "AutoDeserialize.sdmmb"));
         SDockMMBMainForm form = new SDockMMBMainForm();
@@ -31,7 +31,7 @@ public class SDockMMBTests
         return form;
     }
 
-    static object Call(object o, string name, params object[] args)
+    internal static object Call(object o, string name, params object[] args)
     {
         return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
     }
@@ -64,7 +64,7 @@ public class SDockMMBTests
                     .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
     }
 
-    static string TempDir()
+    internal static string TempDir()
     {
         string dir = Path.Combine(Path.GetTempPath(), "mmb" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);

@@ -34,16 +34,6 @@ public class SDockMMBViewTests
         Get<ToolStripItem>(form, item).PerformClick();
     }
 
-    static T Find<T>(Control root) where T : Control
-    {
-        foreach (Control c in root.Controls)
-        {
-            T t = c as T ?? Find<T>(c);
-            if (t != null) return t;
-        }
-        return null;
-    }
-
     // Answers the next modal dialog from the message loop: act gets the dialog, and its result closes it.
     static void Answer(Func<Form, DialogResult> act)
     {
@@ -86,7 +76,7 @@ public class SDockMMBViewTests
     static SDockTabPage AddText(SDockMMBMainForm form)
     {
         Click(form, "mTSMenuSCCTextToMain");
-        return Find<SDockBay>(form).MainPane.Last();
+        return SDockMMBTests.Find<SDockBay>(form).MainPane.Last();
     }
 
     static string Texts(SDockPane pane)
@@ -99,7 +89,7 @@ public class SDockMMBViewTests
     {
         using (SDockMMBMainForm form = Start())
         {
-            SDockPane main = Find<SDockBay>(form).MainPane;
+            SDockPane main = SDockMMBTests.Find<SDockBay>(form).MainPane;
             ((RichTextBox)AddText(form).FirstChild).AppendText("edited");
             Click(form, "mTSMenuSCCPicToMain");
             SDockTabPage third = AddText(form);
@@ -122,12 +112,12 @@ public class SDockMMBViewTests
     {
         using (SDockMMBMainForm form = Start())
         {
-            SDockPane main = Find<SDockBay>(form).MainPane;
+            SDockPane main = SDockMMBTests.Find<SDockBay>(form).MainPane;
             AddText(form);
             main.SelectTab(AddText(form));
             Answer(delegate(Form f)
             {
-                ListBox lb = Find<ListBox>(f);
+                ListBox lb = SDockMMBTests.Find<ListBox>(f);
                 lb.SelectedIndex = lb.FindString("TextPage1");
                 return DialogResult.OK;
             });
@@ -142,13 +132,13 @@ public class SDockMMBViewTests
     {
         using (SDockMMBMainForm form = Start())
         {
-            Answer(delegate(Form f) { Find<NumericUpDown>(f).Value = 2; return DialogResult.OK; });
+            Answer(delegate(Form f) { SDockMMBTests.Find<NumericUpDown>(f).Value = 2; return DialogResult.OK; });
             Click(form, "mTSMenuSSMaxPageCount");
             AddText(form);
             string msg = null;
             Answer(delegate(Form f) { msg = f.Text; return DialogResult.OK; });
             AddText(form);
-            Assert.Equal("TextPage1,TextPage2", Texts(Find<SDockBay>(form).MainPane));
+            Assert.Equal("TextPage1,TextPage2", Texts(SDockMMBTests.Find<SDockBay>(form).MainPane));
             Assert.Equal("SDock.MMB", msg);
             form.Close();
         }
@@ -167,7 +157,7 @@ public class SDockMMBViewTests
             }
             Click(form, "mTSMenuSAPowderBlue");
             ProfessionalColorTableForSDock table = ProfessionalColorTableForSDock.PowderBlue;
-            SDockBay bay = Find<SDockBay>(form);
+            SDockBay bay = SDockMMBTests.Find<SDockBay>(form);
             Assert.Equal(table.BackColor, bay.BackColor);
             Assert.Same(table, ((ToolStripProfessionalRenderer)ToolStripManager.Renderer).ColorTable);
             Assert.Equal(table.ForeColor, Get<ToolStrip>(form, "mToolStripTool").Items[0].ForeColor);
@@ -182,7 +172,7 @@ public class SDockMMBViewTests
         using (SDockMMBMainForm form = Start())
         {
             Click(form, "mTSMenuSSMHover");
-            Answer(delegate(Form f) { Find<NumericUpDown>(f).Value = 7; return DialogResult.OK; });
+            Answer(delegate(Form f) { SDockMMBTests.Find<NumericUpDown>(f).Value = 7; return DialogResult.OK; });
             Click(form, "mTSMenuSSMaxPageCount");
             Click(form, "mTSMenuSVEventLog");
             AddText(form);
@@ -198,7 +188,7 @@ public class SDockMMBViewTests
             Assert.True(Get<ToolStripMenuItem>(form, "mTSMenuSSMHover").Checked);
             Assert.Equal(7, Get<int>(form, "_maxPageCount"));
             Assert.NotNull(Get<SDockTabPage>(form, "_pageEventLog").Pane);
-            Assert.Equal("TextPage1,TextPage2", Texts(Find<SDockBay>(form).MainPane));
+            Assert.Equal("TextPage1,TextPage2", Texts(SDockMMBTests.Find<SDockBay>(form).MainPane));
             form.Close();
         }
     }
@@ -218,7 +208,7 @@ public class SDockMMBViewTests
         using (SDockMMBMainForm form = Show(new SDockMMBMainForm()))
         {
             Assert.True(Get<ToolStripButton>(form, "mTSBtnAutoDeserialize").Checked);
-            SDockTabPage tp = Find<SDockBay>(form).MainPane.Last();
+            SDockTabPage tp = SDockMMBTests.Find<SDockBay>(form).MainPane.Last();
             Assert.Equal(Path.GetFileNameWithoutExtension(text), tp.Text);
             Assert.Equal("kept", tp.FirstChild.Text);
             Click(form, "mTSBtnAutoDeserialize");
@@ -238,7 +228,7 @@ public class SDockMMBViewTests
             ToolStripItemCollection items = log.ContextMenuStrip.Items;
             Assert.True(((ToolStripMenuItem)items[1]).Checked);
             items[1].PerformClick();
-            SDockPane main = Find<SDockBay>(form).MainPane;
+            SDockPane main = SDockMMBTests.Find<SDockBay>(form).MainPane;
             main.SelectTab(AddText(form));
             Assert.Contains("ChangedSelectedIndex", log.FirstChild.Text);
             items[0].PerformClick();
@@ -264,7 +254,7 @@ public class SDockMMBViewTests
     {
         using (SDockMMBMainForm form = Start())
         {
-            SDockPane main = Find<SDockBay>(form).MainPane;
+            SDockPane main = SDockMMBTests.Find<SDockBay>(form).MainPane;
             AddText(form);
             main.SelectTab(main.First());
             Press(form, Keys.F3);
@@ -306,7 +296,7 @@ public class SDockMMBViewTests
             Click(form, "mTSMenuSVProperty");
             SDockTabPage prop = Get<SDockTabPage>(form, "_pageProperties");
             PropertyGridEx grid = (PropertyGridEx)prop.FirstChild;
-            Assert.Same(Find<SDockBay>(form), grid.SelectedObject);
+            Assert.Same(SDockMMBTests.Find<SDockBay>(form), grid.SelectedObject);
             Assert.NotNull(prop.Pane);
             Click(form, "mTSMenuSVProperty");
             Assert.Null(Get<SDockTabPage>(form, "_pageProperties"));
@@ -326,9 +316,9 @@ public class SDockMMBViewTests
             Assert.True(Get<ToolStripMenuItem>(form, "mTSMenuSVToolStrip").Checked);
 
             Click(form, "mTSMenuSVPlayList");
-            Assert.NotNull(Find<PlayListView>(form));
+            Assert.NotNull(SDockMMBTests.Find<PlayListView>(form));
             Click(form, "mTSMenuSVPlayList");
-            Assert.Null(Find<PlayListView>(form));
+            Assert.Null(SDockMMBTests.Find<PlayListView>(form));
             form.Close();
         }
     }

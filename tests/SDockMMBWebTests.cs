@@ -78,16 +78,6 @@ public class SDockMMBWebTests
         return Asked.ContainsKey(e) ? Asked[e].ToArray() : new string[0];
     }
 
-    static T Find<T>(Control root) where T : Control
-    {
-        foreach (Control c in root.Controls)
-        {
-            T t = c as T ?? Find<T>(c);
-            if (t != null) return t;
-        }
-        return null;
-    }
-
     static object Call(object o, string name, params object[] args)
     {
         return o.GetType().GetMethod(name, Any, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(o, args);
@@ -99,18 +89,9 @@ public class SDockMMBWebTests
         return (T)(f != null ? f.GetValue(o) : o.GetType().GetProperty(name, Any).GetValue(o, null));
     }
 
-    static SDockMMBMainForm Start()
-    {
-        File.Delete(Path.Combine(Application.StartupPath, "AutoDeserialize.sdmmb"));
-        SDockMMBMainForm form = new SDockMMBMainForm();
-        form.Show();
-        Application.DoEvents();
-        return form;
-    }
-
     static SDockTabPage LastPage(SDockMMBMainForm form)
     {
-        return Find<SDockBay>(form).MainPane.Last();
+        return SDockMMBTests.Find<SDockBay>(form).MainPane.Last();
     }
 
     static void Enter(ToolStripComboBox combo, string text)
@@ -131,7 +112,7 @@ public class SDockMMBWebTests
     [Fact]
     public void SearchComboSearchesWithTheChosenEngineOfTheFive()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             ToolStripComboBox combo = Get<ToolStripComboBox>(form, "mTSComboSrch");
             ToolStripSplitButton srch = Get<ToolStripSplitButton>(form, "mTSBtnSrch");
@@ -164,7 +145,7 @@ public class SDockMMBWebTests
     {
         Get<ToolStripSplitButton>(form, "mTSBtnSrch").PerformButtonClick();
         SDockTabPage tp = LastPage(form);
-        Find<SDockBay>(form).MainPane.SelectTab(tp);
+        SDockMMBTests.Find<SDockBay>(form).MainPane.SelectTab(tp);
         tp.FirstChild.Focus();
         return tp;
     }
@@ -172,7 +153,7 @@ public class SDockMMBWebTests
     [Fact]
     public void BackForwardStopAndRefreshGoToTheFocusedPage()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             SDockTabPage a = OpenWebPage(form), b = OpenWebPage(form);
             Assert.Same(b.FirstChild, Get<Control>(form, "_contentLastFocused"));
@@ -194,7 +175,7 @@ public class SDockMMBWebTests
     [Fact]
     public void ScriptAndActiveXSwitchesReachTheFocusedPageOrAllPages()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             SDockTabPage a = OpenWebPage(form), b = OpenWebPage(form);
             ExtendedWebBrowser wa = (ExtendedWebBrowser)a.FirstChild, wb = (ExtendedWebBrowser)b.FirstChild;
@@ -230,23 +211,23 @@ public class SDockMMBWebTests
     [Fact]
     public void CtrlClickOnALinkOpensItInANewTab()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             SDockTabPage tp = OpenWebPage(form);
-            int pages = Find<SDockBay>(form).MainPane.Count();
+            int pages = SDockMMBTests.Find<SDockBay>(form).MainPane.Count();
             WebBrowserNavigatingEventArgs e = new WebBrowserNavigatingEventArgs(new Uri("http://127.0.0.1:9/link"), "");
             HoldCtrl(true);
             try { Call(tp.FirstChild, "OnNavigating", e); }
             finally { HoldCtrl(false); }
             Assert.True(e.Cancel);
-            Assert.Equal(pages + 1, Find<SDockBay>(form).MainPane.Count());
+            Assert.Equal(pages + 1, SDockMMBTests.Find<SDockBay>(form).MainPane.Count());
             Assert.Equal(new[] { "http://127.0.0.1:9/link" }, AskedOf(LastPage(form)));
 
             // A plain click follows the link in the same page.
             e = new WebBrowserNavigatingEventArgs(new Uri("http://127.0.0.1:9/other"), "");
             Call(tp.FirstChild, "OnNavigating", e);
             Assert.False(e.Cancel);
-            Assert.Equal(pages + 1, Find<SDockBay>(form).MainPane.Count());
+            Assert.Equal(pages + 1, SDockMMBTests.Find<SDockBay>(form).MainPane.Count());
             form.Close();
         }
     }
@@ -274,7 +255,7 @@ public class SDockMMBWebTests
         });
         try
         {
-            using (SDockMMBMainForm form = Start())
+            using (SDockMMBMainForm form = SDockMMBTests.Start())
             {
                 SDockTabPage tp = OpenWebPage(form);
                 Call(tp.FirstChild, "OnDocumentCompleted", new WebBrowserDocumentCompletedEventArgs(new Uri("http://127.0.0.1:" + port + "/page")));
@@ -292,18 +273,18 @@ public class SDockMMBWebTests
     {
         string link = Path.Combine(Path.GetTempPath(), "mmb" + Guid.NewGuid().ToString("N") + ".url");
         File.WriteAllText(link, "[InternetShortcut]\r\nURL=http://127.0.0.1:9/fav\r\n");
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             SDockTabPage web = OpenWebPage(form);
             ClickContextItem(web, "お気に入りに追加");
-            SDockTabPage fav = Find<SDockBay>(form).Panes.SelectMany(p => p).Single(p => p.Keyword == "Favorites");
-            Assert.True(fav.Pane.Right <= Find<SDockBay>(form).MainPane.Left);
+            SDockTabPage fav = SDockMMBTests.Find<SDockBay>(form).Panes.SelectMany(p => p).Single(p => p.Keyword == "Favorites");
+            Assert.True(fav.Pane.Right <= SDockMMBTests.Find<SDockBay>(form).MainPane.Left);
             Control fs = fav.FirstChild;
             Assert.Same(web.FirstChild, Get<object>(fs, "Browser"));
             Assert.True(Get<MenuStrip>(fs, "MenuStrip").Items[0].Enabled);
 
             Get<ToolStripButton>(form, "mTSBtnFavorites").PerformClick();
-            Assert.Single(Find<SDockBay>(form).Panes.SelectMany(p => p), p => p.Keyword == "Favorites");
+            Assert.Single(SDockMMBTests.Find<SDockBay>(form).Panes.SelectMany(p => p), p => p.Keyword == "Favorites");
 
             // A link of the Favorites folder, as the pane lists it (Mono has no Favorites folder).
             TreeNode node = new TreeNode("fav", 2, 2);
@@ -319,13 +300,13 @@ public class SDockMMBWebTests
     [Fact]
     public void SearchButtonOpensTheEngineHomeAndHomeTheBrowserHome()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             Get<ToolStripSplitButton>(form, "mTSBtnSrch").PerformButtonClick();
             Assert.Equal(new[] { "http://www.google.co.jp/" }, AskedOf(LastPage(form)));
             Get<ToolStripButton>(form, "mTSBtnHome").PerformClick();
             Assert.Equal(new[] { "Home" }, AskedOf(LastPage(form)));
-            Assert.Equal(2, Find<SDockBay>(form).MainPane.Count(p => p.Keyword.StartsWith("Web")));
+            Assert.Equal(2, SDockMMBTests.Find<SDockBay>(form).MainPane.Count(p => p.Keyword.StartsWith("Web")));
             form.Close();
         }
     }
@@ -333,7 +314,7 @@ public class SDockMMBWebTests
     [Fact]
     public void AddressComboNavigatesAndKeepsItsHistory()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             ToolStripComboBox combo = Get<ToolStripComboBox>(form, "mTSComboAddress");
             Enter(combo, "http://127.0.0.1:9/a");
