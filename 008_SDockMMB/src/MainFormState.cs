@@ -134,8 +134,7 @@ namespace SDockMMB {
         }
 
 		/// <summary>
-		/// Keys missing from the file get the defaults given here; MaxPageCount, KeySetting and
-		/// IESetting are neither loaded nor saved by this class.
+		/// Keys missing from the file get the defaults given here.
 		/// </summary>
 		public void DeSerialize(ref QuadatraSerializeNode node)
 		{

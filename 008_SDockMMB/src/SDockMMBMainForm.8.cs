@@ -1265,12 +1265,9 @@ namespace SDockMMB
             {
                 tp = CreateWebPage();
                 ExtendedWebBrowser wb = (ExtendedWebBrowser)tp.FirstChild;
+                // A page that never finished loading kept its "Web<n>" keyword and comes back blank.
                 int t = key.IndexOf("///t/");
-                if (t < 0)
-                {
-                    wb.Navigate(key.Substring(3));
-                }
-                else if (t + 6 < key.Length)
+                if (t > -1 && t + 6 < key.Length)
                 {
                     // 前回のWebページは「WebRestoration」から選んで読み直す
                     string url = key.Substring(3, t - 3);
