@@ -59,7 +59,7 @@ namespace NVelocity.App
         public static bool Evaluate(IContext context, TextWriter writer, string logTag, string instring)
         {
             // The whole template is parsed first, so a syntax error throws before anything is written.
-            new Renderer(context, logTag).Render(new Parser(instring, logTag).ParseAll(), writer);
+            new Renderer(context).Render(new Parser(instring, logTag).ParseAll(), writer);
             return true;
         }
     }

@@ -402,12 +402,10 @@ namespace NVelocity.Runtime
     internal class Renderer
     {
         private IContext ctx;
-        private string tag;
 
-        public Renderer(IContext context, string logTag)
+        public Renderer(IContext context)
         {
             ctx = context;
-            tag = logTag;
         }
 
         public void Render(List<Node> nodes, TextWriter w)

@@ -175,7 +175,7 @@ namespace Norterex.Controls
 		internal void SetValues(SDockTabPage tp)
 		{
 			string text = tp != null ? tp.Text : "";
-			Image img = tp == null ? null : tp.Icon != null ? tp.Icon.ToBitmap() : tp.Image;
+			Image img = tp == null ? null : tp.IconImage ?? tp.Image;
 			if (text != Text || img != _image)
 			{
 				Text = text;

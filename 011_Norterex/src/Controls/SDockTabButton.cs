@@ -90,7 +90,7 @@ namespace Norterex.Controls
 			get
 			{
 				if (_page.DisplayStyle == ToolStripItemDisplayStyle.Text || _page.DisplayStyle == ToolStripItemDisplayStyle.None) return null;
-				if (_page.Icon != null) return _page.Icon.ToBitmap();
+				if (_page.IconImage != null) return _page.IconImage;
 				return _page.Image;
 			}
 		}

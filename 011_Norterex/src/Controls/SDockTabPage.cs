@@ -16,6 +16,7 @@ namespace Norterex.Controls
 		private string _toolTipText = "";
 		private Image _image;
 		private Icon _icon;
+		private Image _iconImage;
 		private ToolStripItemDisplayStyle _displayStyle = ToolStripItemDisplayStyle.Text;
 		private bool _isDisposableContextMenuStrip;
 
@@ -94,8 +95,15 @@ namespace Norterex.Controls
 			set
 			{
 				_icon = value;
+				_iconImage = value != null ? value.ToBitmap() : null;
 				RelayoutTitle();
 			}
+		}
+
+		/// <summary>Iconを一度だけ変換した画像です（タブの配置と描画のたびに作り直さないため）。</summary>
+		internal Image IconImage
+		{
+			get { return _iconImage; }
 		}
 
 		[DefaultValue(typeof(ToolStripItemDisplayStyle), "Text")]

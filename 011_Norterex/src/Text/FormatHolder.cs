@@ -41,7 +41,6 @@ namespace Norterex.Text
         {
             _name = node.GetString("name", "");
             Format = node.GetString("format", "");
-            node.Instance = this;
         }
 
         public virtual void Serialize(ref QuadatraSerializeNode node)
