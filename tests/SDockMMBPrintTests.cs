@@ -179,10 +179,8 @@ public class SDockMMBMediaTests
     {
         using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
-            SDockMMBTests.Call(form, "EventmTSMenuSCText_Click", null, EventArgs.Empty);
+            RichTextBoxEx rt = NewTextPage(form);
             SDockPane pane = SDockMMBTests.Find<SDockBay>(form).MainPane;
-            pane.SelectTab(pane.Last());
-            RichTextBoxEx rt = (RichTextBoxEx)pane.Last().FirstChild;
             rt.Text = string.Join("\n", Enumerable.Range(0, 200).Select(i => "line " + i).ToArray());
             Assert.Equal(1, PrintFromButton(form, rt, new Bitmap(850, 1100)));
 

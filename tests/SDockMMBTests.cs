@@ -25,7 +25,11 @@ public class SDockMMBTests
     internal static SDockMMBMainForm Start()
     {
         File.Delete(Path.Combine(Application.StartupPath, "AutoDeserialize.sdmmb"));
-        SDockMMBMainForm form = new SDockMMBMainForm();
+        return Show(new SDockMMBMainForm());
+    }
+
+    internal static SDockMMBMainForm Show(SDockMMBMainForm form)
+    {
         form.Show();
         Application.DoEvents();
         return form;
@@ -36,7 +40,7 @@ public class SDockMMBTests
         return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
     }
 
-    static void Drop(Control c, params string[] files)
+    internal static void Drop(Control c, params string[] files)
     {
         DataObject d = new DataObject(DataFormats.FileDrop, files);
         typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)

@@ -11,19 +11,6 @@ using Xunit;
 [Collection("WinForms")]
 public class SDockMMBViewTests
 {
-    static SDockMMBMainForm Start()
-    {
-        File.Delete(Path.Combine(Application.StartupPath, "AutoDeserialize.sdmmb"));
-        return Show(new SDockMMBMainForm());
-    }
-
-    static SDockMMBMainForm Show(SDockMMBMainForm form)
-    {
-        form.Show();
-        Application.DoEvents();
-        return form;
-    }
-
     static T Get<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -58,13 +45,6 @@ public class SDockMMBViewTests
         });
     }
 
-    static void Drop(Control c, string file)
-    {
-        DataObject d = new DataObject(DataFormats.FileDrop, new[] { file });
-        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(c, new object[] { new DragEventArgs(d, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link) });
-    }
-
     // The right click's WM_CONTEXTMENU, which opens a control's context menu with the control as its source.
     static void RightClick(Control c)
     {
@@ -87,7 +67,7 @@ public class SDockMMBViewTests
     [Fact]
     public void PageMenuClosesThePagesOfTheSameKindLeftAndRightButAnEditedOneOnCancel()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             SDockPane main = SDockMMBTests.Find<SDockBay>(form).MainPane;
             ((RichTextBox)AddText(form).FirstChild).AppendText("edited");
@@ -110,7 +90,7 @@ public class SDockMMBViewTests
     [Fact]
     public void FindTabDialogSelectsTheChosenPage()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             SDockPane main = SDockMMBTests.Find<SDockBay>(form).MainPane;
             AddText(form);
@@ -130,7 +110,7 @@ public class SDockMMBViewTests
     [Fact]
     public void MaxPageCountStopsNewPages()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             Answer(delegate(Form f) { SDockMMBTests.Find<NumericUpDown>(f).Value = 2; return DialogResult.OK; });
             Click(form, "mTSMenuSSMaxPageCount");
@@ -147,7 +127,7 @@ public class SDockMMBViewTests
     [Fact]
     public void AppearanceSchemeReachesTheBayAndToolStrips()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             ToolStripMenuItem menu = Get<ToolStripMenuItem>(form, "mTSMenuAppearance");
             foreach (ToolStripMenuItem m in menu.DropDownItems)
@@ -169,7 +149,7 @@ public class SDockMMBViewTests
     public void SettingsFileSavedAndOpenedRestoresLayoutAndSettings()
     {
         string file = Path.Combine(Path.GetTempPath(), "mmb" + Guid.NewGuid().ToString("N") + ".sdmmb");
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             Click(form, "mTSMenuSSMHover");
             Answer(delegate(Form f) { SDockMMBTests.Find<NumericUpDown>(f).Value = 7; return DialogResult.OK; });
@@ -181,7 +161,7 @@ public class SDockMMBViewTests
             Assert.True(File.Exists(file));
             form.Close();
         }
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             AnswerFile(file);
             Click(form, "mTSMenuSFOpenBinary");
@@ -198,14 +178,14 @@ public class SDockMMBViewTests
     {
         string text = Path.Combine(Path.GetTempPath(), "mmb" + Guid.NewGuid().ToString("N") + ".txt");
         File.WriteAllText(text, "kept");
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             Click(form, "mTSBtnAutoDeserialize");
             SDockTabPage tp = AddText(form);
-            Drop(tp.FirstChild, text);
+            SDockMMBTests.Drop(tp.FirstChild, text);
             form.Close();
         }
-        using (SDockMMBMainForm form = Show(new SDockMMBMainForm()))
+        using (SDockMMBMainForm form = SDockMMBTests.Show(new SDockMMBMainForm()))
         {
             Assert.True(Get<ToolStripButton>(form, "mTSBtnAutoDeserialize").Checked);
             SDockTabPage tp = SDockMMBTests.Find<SDockBay>(form).MainPane.Last();
@@ -220,7 +200,7 @@ public class SDockMMBViewTests
     [Fact]
     public void EventLogRecordsAndClearsAndStops()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             Click(form, "mTSMenuSVEventLog");
             SDockTabPage log = Get<SDockTabPage>(form, "_pageEventLog");
@@ -252,7 +232,7 @@ public class SDockMMBViewTests
     [Fact]
     public void ShortcutKeysSelectAndCloseTabsAndOpenTheAddressList()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             SDockPane main = SDockMMBTests.Find<SDockBay>(form).MainPane;
             AddText(form);
@@ -274,7 +254,7 @@ public class SDockMMBViewTests
     [Fact]
     public void AboutAndTipsOpen()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             Form about = null;
             Answer(delegate(Form f) { about = f; return DialogResult.OK; });
@@ -291,7 +271,7 @@ public class SDockMMBViewTests
     [Fact]
     public void ViewMenuShowsAndHidesThePropertyGridToolStripPageAndPlayList()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             Click(form, "mTSMenuSVProperty");
             SDockTabPage prop = Get<SDockTabPage>(form, "_pageProperties");
@@ -326,7 +306,7 @@ public class SDockMMBViewTests
     [Fact]
     public void StretchFollowsTheMenuAndTheToolbarDoubleClickAndHoverSelectToggles()
     {
-        using (SDockMMBMainForm form = Start())
+        using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
             ToolStrip tool = Get<ToolStrip>(form, "mToolStripTool");
             ToolStripMenuItem stretch = Get<ToolStripMenuItem>(form, "mTSMenuTSToolStretch");

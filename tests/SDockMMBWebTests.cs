@@ -103,7 +103,7 @@ public class SDockMMBWebTests
     // A right click on the page's tab (WM_CONTEXTMENU) opens its context menu, whose item is clicked.
     static void ClickContextItem(SDockTabPage tp, string text)
     {
-        Control tab = Get<Control>(tp, "_button");
+        Control tab = tp.Button;
         typeof(Control).GetMethod("WndProc", Any).Invoke(tab, new object[] { Message.Create(tab.Handle, 0x7B, tab.Handle, new IntPtr(-1)) });
         tp.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
         tp.ContextMenuStrip.Close();
