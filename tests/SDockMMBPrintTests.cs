@@ -156,8 +156,16 @@ public class SDockMMBMediaTests
         content.Focus();
         Application.DoEvents();
         int pages = 0;
-        OnModals(delegate(Form f) { f.DialogResult = DialogResult.OK; }, delegate(Form f)
+        // Mono's preview puts "No printers are installed." over itself while it is open, before or
+        // after the preview is first seen, so each modal is told apart by its type.
+        Timer t = new Timer();
+        t.Interval = 200;
+        t.Tick += delegate
         {
+            Form f = Application.OpenForms.Cast<Form>().LastOrDefault(m => m.Modal);
+            if (f == null) return;
+            if (!(f is PrintPreviewDialog)) { f.DialogResult = DialogResult.OK; return; }
+            if (pages > 0) return;
             PrintDocument doc = ((PrintPreviewDialog)f).Document;
             BindingFlags np = BindingFlags.NonPublic | BindingFlags.Instance;
             doc.GetType().GetMethod("OnBeginPrint", np).Invoke(doc, new object[] { new PrintEventArgs() });
@@ -169,8 +177,10 @@ public class SDockMMBMediaTests
                     doc.GetType().GetMethod("OnPrintPage", np).Invoke(doc, new object[] { e });
                 } while (++pages < 100 && e.HasMorePages);
             f.Close();
-        });
+        };
+        t.Start();
         ((ToolStripButton)form.GetType().GetField("mTSBtnPrint", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
+        t.Dispose();
         return pages;
     }
 
