@@ -129,6 +129,18 @@ namespace Tests
                 persp.Items[1].PerformClick();
                 Application.DoEvents();
                 Assert.Equal(new List<string> { "コンソール" }, Tabs(f));
+
+                ShowView(f, "関数");
+                using (Plantilla.Dialogs.OptionDialog od = new Plantilla.Dialogs.OptionDialog(f, f.Views))
+                {
+                    od.Show();
+                    Application.DoEvents();
+                    Field<ListView>(Field<object>(od, "_panel"), "perspectiveList").Items[2].Text = "新規";
+                    Field<Button>(od, "btnApply").PerformClick();
+                }
+                persp.Items[2].PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new List<string>(), Tabs(f));
             }
         }
 
@@ -172,6 +184,14 @@ namespace Tests
                 Call(f, "loadConfig", path);
                 Assert.Equal("hello", ((TemplatePage)Editor(f).TabPages[0]).FormatBox.Text);
                 Assert.Equal(new List<string> { "エディタ" }, Tabs(f));
+
+                Editor(f).addPage("second");
+                Editor(f).SelectedIndex = 1;
+                ((TemplatePage)Editor(f).TabPages[1]).FormatBox.Focus();
+                Application.DoEvents();
+                Call(f, "loadConfig", path);
+                Assert.Equal(1, Editor(f).TabCount);
+                Assert.Equal("hello", ((TemplatePage)Editor(f).TabPages[0]).FormatBox.Text);
             }
         }
     

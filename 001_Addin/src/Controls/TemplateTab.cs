@@ -75,6 +75,9 @@ namespace Addin.Controls
 
 		public void Init()
 		{
+			// The focus leaves the pages first: Mono's TabControl reads its old selected index when
+			// a removed page held the focus.
+			this.Focus();
 			this.TabPages.Clear();
 		}
 

@@ -131,13 +131,15 @@ namespace Plantilla.Perspectives
             }
             else
             {
-                // The panes are copied to an array before tabs are removed, so removing tabs does
-                // not modify the collection being enumerated.
+                // The panes and each pane's controls are copied to arrays before tabs are removed,
+                // so removing tabs does not modify the collection being enumerated.
                 SDockPane[] panes = new SDockPane[sDockBay.Panes.Count];
                 sDockBay.Panes.CopyTo(panes, 0);
                 foreach (SDockPane p in panes)
                 {
-                    foreach (Control c in p.Controls)
+                    Control[] controls = new Control[p.Controls.Count];
+                    p.Controls.CopyTo(controls, 0);
+                    foreach (Control c in controls)
                     {
                         if (c is SDockTabPage)
                         {
