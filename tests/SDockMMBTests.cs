@@ -60,7 +60,7 @@ public class SDockMMBTests
         t.Start();
     }
 
-    static void ClickClose(SDockPane pane)
+    internal static void ClickClose(SDockPane pane)
     {
         foreach (Control c in pane.Controls)
             if (c is ButtonSimbol)

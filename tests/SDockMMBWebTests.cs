@@ -312,6 +312,28 @@ public class SDockMMBWebTests
     }
 
     [Fact]
+    public void AWebPageOnMonosOwnBrowserClosesWithThePane()
+    {
+        string engine = Environment.GetEnvironmentVariable("MONO_BROWSER_ENGINE");
+        Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", null);
+        try
+        {
+            using (SDockMMBMainForm form = SDockMMBTests.Start())
+            {
+                Enter(Get<ToolStripComboBox>(form, "mTSComboAddress"), "http://127.0.0.1:9/a");
+                SDockPane pane = SDockMMBTests.Find<SDockBay>(form).MainPane;
+                SDockTabPage tp = LastPage(form);
+                pane.SelectTab(tp);
+                SDockMMBTests.ClickClose(pane);
+                Assert.DoesNotContain(tp, pane);
+                Assert.True(form.Visible);
+                form.Close();
+            }
+        }
+        finally { Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", engine); }
+    }
+
+    [Fact]
     public void AddressComboNavigatesAndKeepsItsHistory()
     {
         using (SDockMMBMainForm form = SDockMMBTests.Start())

@@ -805,7 +805,7 @@ namespace SDockMMB
 
                     // Status text that came from the closing browser is cleared from the status
                     // bar.
-                    if (ewb.StatusText.Length > 0) {
+                    if (!string.IsNullOrEmpty(ewb.StatusText)) {
 
                         this.mTSStatusLabel.Text = "";
                     }
