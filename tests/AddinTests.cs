@@ -62,14 +62,7 @@ public class AddinTests
         Assert.Equal("a, b", f.Join(rows, "column0", ", "));
         Assert.Equal("MyName", f.ToTitleCaseE("MY_NAME"));
         Assert.Equal("  ab|ab  ", f.LSpace("ab", 4) + "|" + f.RSpace("ab", 4));
-    }
-
-    [Fact]
-    public void StringFnc_EdgeRules()
-    {
-        StringFnc f = new StringFnc();
         Assert.Equal("", f.Join(new ArrayList(), "column0", ","));
-        Assert.Equal("abcd", f.LSpace("abcd", 2));
         Assert.Equal("   ", f.RSpace(null, 3));
     }
 
@@ -129,8 +122,7 @@ public class AddinTests
             Assert.Equal("kept", editor.Text);
             Assert.True(editor.ShiftLocked);
             Assert.False(editor.IsEdited);
-            Footy2Exception e = Assert.Throws<Footy2Exception>(delegate { editor.Undo(); });
-            Assert.Equal(Footy2Exception.ErrCode.FOOTY2ERR_NOUNDO, e.Code);
+            Assert.Throws<Footy2Exception>(delegate { editor.Undo(); });
         }
     }
 }

@@ -381,11 +381,9 @@ public class NorterexTests
             Assert.Equal(16, s.IconsSmall[0].Width);
         }
         File.Delete(file);
-        // The .NET Framework reference System.dll that the build uses carries 11 icon groups.
-        string nuget = Environment.GetEnvironmentVariable("NUGET_PACKAGES") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".nuget/packages");
-        Icon[] large = Norterex.Drawing.IconHandler.IconsFromFile(Path.Combine(nuget, "microsoft.netframework.referenceassemblies.net48/1.0.3/build/.NETFramework/v4.8/System.dll"), Norterex.Drawing.IconSize.Large);
-        Assert.Equal(11, large.Length);
-        Assert.Equal(32, large[10].Width);
+        // The build gives Tests.exe one icon group, Tests.ico (32x32), as its application icon.
+        Icon[] large = Norterex.Drawing.IconHandler.IconsFromFile(typeof(NorterexTests).Assembly.Location, Norterex.Drawing.IconSize.Large);
+        Assert.Equal(32, Assert.Single(large).Width);
     }
 
     [Fact]

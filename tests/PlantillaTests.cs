@@ -41,7 +41,7 @@ namespace Tests
         }
 
         /// <summary>Answers the next modal window (a message box or dialog) with the given result.</summary>
-        static string _answered;
+        static Form _answered;
 
         static void Answer(DialogResult result)
         {
@@ -51,7 +51,7 @@ namespace Tests
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f.Modal) { t.Stop(); _answered = f.GetType().Name; f.DialogResult = result; return; }
+                    if (f.Modal) { t.Stop(); _answered = f; f.DialogResult = result; return; }
                 }
             };
             t.Start();
@@ -302,17 +302,19 @@ namespace Tests
         }
 
         [Fact]
-        public void TheVersionDialogAndHelpOpen()
+        public void TheVersionDialogShowsTheProductAndHelpOpens()
         {
-            if (!Child.IsChild) { Child.Run(GetType(), "TheVersionDialogAndHelpOpen"); return; }
+            if (!Child.IsChild) { Child.Run(GetType(), "TheVersionDialogShowsTheProductAndHelpOpens"); return; }
             using (PerspectiveForm f = Start())
             {
                 Answer(DialogResult.OK);
                 Call(f, "msVersion_Click", null, null);
-                Assert.Equal("VersionDialog", _answered);
+                Assert.IsType<Plantilla.Dialogs.VersionDialog>(_answered);
+                Assert.Equal(Application.ProductName + " バージョン " + Application.ProductVersion,
+                    Field<Label>(_answered, "label1").Text + " " + Field<Label>(_answered, "label2").Text);
                 Answer(DialogResult.OK);
                 Call(f, "msContents_Click", null, null);
-                Assert.Equal("MessageBoxForm", _answered);
+                Assert.Equal("MessageBoxForm", _answered.GetType().Name);
             }
         }
     }

@@ -252,18 +252,20 @@ public class SDockMMBViewTests
     }
 
     [Fact]
-    public void AboutAndTipsOpen()
+    public void AboutAndTipsShowTheVersionAndTheKeys()
     {
         using (SDockMMBMainForm form = SDockMMBTests.Start())
         {
-            Form about = null;
-            Answer(delegate(Form f) { about = f; return DialogResult.OK; });
+            string about = "";
+            Answer(delegate(Form f) { about = f.Controls.OfType<Label>().Single().Text; return DialogResult.OK; });
             Click(form, "mTSMenuSHAbout");
-            Assert.IsType<AboutDialog>(about);
+            Assert.Equal("SDock.MMB 1.0" + Environment.NewLine + "Version " + typeof(SDockMMBMainForm).Assembly.GetName().Version, about);
+            MainFormKeySetting keys = Get<MainFormKeySetting>(form, "_setKey");
             string tips = "";
-            Answer(delegate(Form f) { tips = f.Text; return DialogResult.OK; });
+            Answer(delegate(Form f) { tips = f.Text + ": " + Get<string>(f, "msgbox_text"); return DialogResult.OK; });
             Click(form, "mTSMenuSHTips");
-            Assert.Equal("簡易Tips", tips);
+            Assert.StartsWith("簡易Tips: 前のタブ: " + keys.PrevTabPage + "  次のタブ: " + keys.NextTabPage + "  タブを閉じる: " + keys.Delete
+                + Environment.NewLine + "Web検索: " + keys.WebSearch + "  アドレス: " + keys.Address + Environment.NewLine, tips);
             form.Close();
         }
     }

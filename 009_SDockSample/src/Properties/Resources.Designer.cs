@@ -195,24 +195,175 @@ namespace SDockMMB.Properties
         return ((System.Drawing.Icon)(obj));
       }
     }
-
-    // Icons read by SDockMMB.
-    internal static System.Drawing.Icon Back { get { return (System.Drawing.Icon)ResourceManager.GetObject("Back", resourceCulture); } }
-    internal static System.Drawing.Icon Block { get { return (System.Drawing.Icon)ResourceManager.GetObject("Block", resourceCulture); } }
-    internal static System.Drawing.Icon Check { get { return (System.Drawing.Icon)ResourceManager.GetObject("Check", resourceCulture); } }
-    internal static System.Drawing.Icon Configurator { get { return (System.Drawing.Icon)ResourceManager.GetObject("Configurator", resourceCulture); } }
-    internal static System.Drawing.Icon Desktop_Windows { get { return (System.Drawing.Icon)ResourceManager.GetObject("Desktop_Windows", resourceCulture); } }
-    internal static System.Drawing.Icon Error { get { return (System.Drawing.Icon)ResourceManager.GetObject("Error", resourceCulture); } }
-    internal static System.Drawing.Icon Forward { get { return (System.Drawing.Icon)ResourceManager.GetObject("Forward", resourceCulture); } }
-    internal static System.Drawing.Icon Help { get { return (System.Drawing.Icon)ResourceManager.GetObject("Help", resourceCulture); } }
-    internal static System.Drawing.Icon Internet { get { return (System.Drawing.Icon)ResourceManager.GetObject("Internet", resourceCulture); } }
-    internal static System.Drawing.Icon Printer { get { return (System.Drawing.Icon)ResourceManager.GetObject("Printer", resourceCulture); } }
-    internal static System.Drawing.Icon Refresh { get { return (System.Drawing.Icon)ResourceManager.GetObject("Refresh", resourceCulture); } }
-    internal static System.Drawing.Icon Save { get { return (System.Drawing.Icon)ResourceManager.GetObject("Save", resourceCulture); } }
-    internal static System.Drawing.Icon Search { get { return (System.Drawing.Icon)ResourceManager.GetObject("Search", resourceCulture); } }
-    internal static System.Drawing.Icon StandardOrange_Favorites { get { return (System.Drawing.Icon)ResourceManager.GetObject("StandardOrange_Favorites", resourceCulture); } }
-    internal static System.Drawing.Icon standardOrange_Folder_Closed { get { return (System.Drawing.Icon)ResourceManager.GetObject("standardOrange_Folder_Closed", resourceCulture); } }
-    internal static System.Drawing.Icon standardOrange_Folder_Opened { get { return (System.Drawing.Icon)ResourceManager.GetObject("standardOrange_Folder_Opened", resourceCulture); } }
-    internal static System.Drawing.Icon standardOrange_MyWindowsMedia { get { return (System.Drawing.Icon)ResourceManager.GetObject("standardOrange_MyWindowsMedia", resourceCulture); } }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Back {
+      get {
+        object obj = ResourceManager.GetObject("Back", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Block {
+      get {
+        object obj = ResourceManager.GetObject("Block", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Check {
+      get {
+        object obj = ResourceManager.GetObject("Check", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Configurator {
+      get {
+        object obj = ResourceManager.GetObject("Configurator", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Desktop_Windows {
+      get {
+        object obj = ResourceManager.GetObject("Desktop_Windows", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Error {
+      get {
+        object obj = ResourceManager.GetObject("Error", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Forward {
+      get {
+        object obj = ResourceManager.GetObject("Forward", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Help {
+      get {
+        object obj = ResourceManager.GetObject("Help", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Internet {
+      get {
+        object obj = ResourceManager.GetObject("Internet", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Printer {
+      get {
+        object obj = ResourceManager.GetObject("Printer", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Refresh {
+      get {
+        object obj = ResourceManager.GetObject("Refresh", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Save {
+      get {
+        object obj = ResourceManager.GetObject("Save", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon Search {
+      get {
+        object obj = ResourceManager.GetObject("Search", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon StandardOrange_Favorites {
+      get {
+        object obj = ResourceManager.GetObject("StandardOrange_Favorites", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon standardOrange_Folder_Closed {
+      get {
+        object obj = ResourceManager.GetObject("standardOrange_Folder_Closed", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon standardOrange_Folder_Opened {
+      get {
+        object obj = ResourceManager.GetObject("standardOrange_Folder_Opened", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
+    
+    /// <summary>
+    ///   System.Drawing.Icon のローカライズされたリソースを検索します。
+    /// </summary>
+    internal static System.Drawing.Icon standardOrange_MyWindowsMedia {
+      get {
+        object obj = ResourceManager.GetObject("standardOrange_MyWindowsMedia", resourceCulture);
+        return ((System.Drawing.Icon)(obj));
+      }
+    }
   }
 }
