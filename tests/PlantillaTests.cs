@@ -192,6 +192,13 @@ namespace Tests
                 Call(f, "loadConfig", path);
                 Assert.Equal(1, Editor(f).TabCount);
                 Assert.Equal("hello", ((TemplatePage)Editor(f).TabPages[0]).FormatBox.Text);
+                Editor(f).addPage("third");
+                Editor(f).SelectedIndex = 1;
+                ((TemplatePage)Editor(f).TabPages[1]).FormatBox.Focus();
+                Application.DoEvents();
+                Editor(f).delPage(1);
+                Application.DoEvents();
+                Assert.Equal(1, Editor(f).TabCount);
             }
         }
     

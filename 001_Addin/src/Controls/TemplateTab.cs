@@ -76,7 +76,7 @@ namespace Addin.Controls
 		public void Init()
 		{
 			// The focus leaves the pages first: Mono's TabControl reads its old selected index when
-			// a removed page held the focus.
+			// a removed page held the focus (delPage does the same).
 			this.Focus();
 			this.TabPages.Clear();
 		}
@@ -105,6 +105,7 @@ namespace Addin.Controls
 			{
 				return;
 			}
+			this.Focus();
 			this.TabPages.RemoveAt(index);
 		}
 
