@@ -131,6 +131,7 @@ namespace Addin.Controls
             }
             set
             {
+                this.textEditor.Tag = value;
                 this.textEditor.Text = value;
             }
         }
