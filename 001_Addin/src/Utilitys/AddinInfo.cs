@@ -87,7 +87,15 @@ namespace Addin.Utilitys
                 }
 
                 //見つかったDLLに含まれる、クラスのリストを取得する
-                Type[] pluginTypes = asmPlugin.GetTypes();
+                Type[] pluginTypes;
+                try
+                {
+                    pluginTypes = asmPlugin.GetTypes();
+                }
+                catch (ReflectionTypeLoadException)
+                {
+                    continue;
+                }
                 foreach (Type pluginType in pluginTypes)
                 {
                     // Only public, concrete classes implementing the named interface can be
