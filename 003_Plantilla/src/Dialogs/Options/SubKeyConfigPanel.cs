@@ -143,6 +143,12 @@ namespace Plantilla.Dialogs.Options
                 + "プログラムを削除する前に\n" 
                 + "関連付けを外すように気を付けてください"; 
 
+            // 現在の関連付けの状態をレジストリから読み込みます。
+            using (RegistryKey rkey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(extension))
+            {
+                this.subkey.Checked = rkey != null && fileType.Equals(rkey.GetValue(""));
+            }
+
             // The notice text is set before the base initialisation runs, so it is already in
             // place when the panel is shown.
             base.InitializeControl();
