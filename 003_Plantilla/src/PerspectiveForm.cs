@@ -114,7 +114,7 @@ namespace Plantilla
             }
             else
             {
-                loadConfig("init.ilp");
+                loadConfig(Application.StartupPath + @"\init.ilp");
             }
             _title.Init();
         }
