@@ -22,9 +22,8 @@ namespace Plantilla
             set
             {
                 _programName = value;
-                // Change is raised with no null check, so setting a property before any handler is
-                // attached throws NullReferenceException.
-                Change(this, new EventArgs());
+                // Change is raised only when a handler is attached.
+                if (Change != null) Change(this, new EventArgs());
             }
         }
 
@@ -41,7 +40,7 @@ namespace Plantilla
                 // in front. Setting "a.txt" gives " - a.txt", and assigning that value back would
                 // add the prefix a second time.
                 _fileName = " - " + value;
-                Change(this, new EventArgs());
+                if (Change != null) Change(this, new EventArgs());
             }
         }
 
@@ -57,7 +56,7 @@ namespace Plantilla
                 // An empty mark still leaves a single space, so the only way back to no mark is
                 // Init.
                 _updateMark = " " + value;
-                Change(this, new EventArgs());
+                if (Change != null) Change(this, new EventArgs());
             }
 
         }
