@@ -352,11 +352,18 @@ class Module
         bool bRedraw);
 
     /// <summary>
-    /// The marshaller turns the returned pointer into a managed string, so the pointer is read
-    /// right after the call returns.
+    /// The returned pointer is copied into a managed string right after the call returns; the
+    /// buffer stays owned by the native side.
     /// </summary>
-    [DllImport("Footy2.dll", CharSet = CharSet.Unicode)]
-    public static extern string Footy2GetLineW(
+    public static string Footy2GetLineW(
+        int nID,
+        uint nLine)
+    {
+        return Marshal.PtrToStringUni(Footy2GetLineWPtr(nID, nLine));
+    }
+
+    [DllImport("Footy2.dll", CharSet = CharSet.Unicode, EntryPoint = "Footy2GetLineW")]
+    private static extern IntPtr Footy2GetLineWPtr(
         int nID,
         uint nLine);
 
