@@ -87,6 +87,16 @@ namespace Tests
             q.load(TempFile("none.xml"));
             q.loadXml("");
             Assert.Equal("none", q["title"]);
+
+            // Text saved before a key was added keeps that key's default.
+            Profile p = NewProfile();
+            p["count"] = 7;
+            p["names"] = new List<string> { "x" };
+            ((PropertySetting)p["layout"])["form"].PropertySettings["Width"] = 640;
+            q.loadXml(System.Text.RegularExpressions.Regex.Replace(p.saveXml(), "<count>7</count>|<names>[^<]*</names>|&lt;Width&gt;640&lt;/Width&gt;", ""));
+            Assert.Equal(0, q["count"]);
+            Assert.Empty((List<string>)q["names"]);
+            Assert.Equal(0, ((PropertySetting)q["layout"])["form"]["Width"]);
         }
 
         class SettingsForm : Form

@@ -279,7 +279,12 @@ namespace Property.Sirialize
             // int
             else if (val is int)
             {
-                // This throws if the key is absent or the text is not a number.
+                // An absent key, which getConfig reads as "", keeps the default; this throws if
+                // the text is not a number.
+                if (string.IsNullOrEmpty(data))
+                {
+                    return val;
+                }
                 return int.Parse(data);
             }
 
@@ -289,6 +294,10 @@ namespace Property.Sirialize
                 // The text must hold a serialized string array, as getXmlString writes for
                 // List<string>.
                 string[] ss = (string[])xml.Serializer.Deserialize(data);
+                if (ss == null)
+                {
+                    return val;
+                }
                 List<string> ssl = new List<string>();
                 ssl.AddRange(ss);
                 return ssl;
