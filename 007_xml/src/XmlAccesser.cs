@@ -138,6 +138,7 @@ namespace xml
             }
             catch (Exception)
             {
+                xmlDoc = null;
             }
             return xmlDoc;
         }
@@ -175,7 +176,8 @@ namespace xml
             {
                 return convTagName(this._xmlRoot.ChildNodes);
             }
-            return convTagName(getElement(this._xmlRoot, tag).ChildNodes);
+            var elem = getElement(this._xmlRoot, tag);
+            return elem == null ? new List<string>() : convTagName(elem.ChildNodes);
         }
 
         private List<string> convTagName(XmlNodeList nodes)
