@@ -278,7 +278,7 @@ namespace SDockMMB
 		{
 			get
 			{
-				return this.toolAutoSize.Image;
+				return _currentImg ?? this.pictureBox1.Image;
 			}
 		}
 
