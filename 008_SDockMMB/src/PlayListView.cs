@@ -193,9 +193,9 @@ namespace SDockMMB
                     fi.Name.Substring(0,fi.Name.Length - fi.Extension.Length),
                 };
                 ListViewItem item = new ListViewItem(s);
-                this._finfo.Add(fi.FullName, item);
                 item.Tag = fi;
                 this.Items.Insert(index, item);
+                this._finfo.Add(fi.FullName, item);
                 this._changedList = true;
             }
         }
@@ -291,6 +291,8 @@ namespace SDockMMB
                 {
                     this._finfo.Clear();
                 }
+                try
+                {
                 using (FileStream fs = new FileStream(fname, FileMode.Open, FileAccess.Read))
                 {
                     using (StreamReader sr = new StreamReader(fs))
@@ -315,6 +317,14 @@ namespace SDockMMB
                             }
                         }
                     }
+                }
+                }
+                catch (Exception)
+                {
+                    this.Items.Clear();
+                    _finfo = _finfoBak;
+                    this.Items.AddRange(items_Bak);
+                    throw;
                 }
                 // listview reset when list contents is zero.
                 if (this.Items.Count == 0)
