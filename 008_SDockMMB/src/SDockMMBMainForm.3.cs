@@ -325,10 +325,11 @@ namespace SDockMMB
                 // The key that opens the add drop-down is named in its tooltip on both paths.
                 mTSDrDBtnAdd.ToolTipText += Environment.NewLine + Enum.GetName(typeof(Keys), _setKey.Address) + " でドロップダウンを開きます";
 
+                base.OnLoad(e);
+
                 if (err != null && err.Length > 0) {
 
-                    // If restoring fails, the error is shown and OnLoad returns early. On this
-                    // path base.OnLoad is not called.
+                    // If restoring fails, the error is shown and OnLoad returns early.
                     MessageBox.Show("設定の復元に失敗しました" + err);
 
                     return;
@@ -925,14 +926,14 @@ namespace SDockMMB
                         for (int i = 0; i < lsvi.Length; i++) {
 
                             //新しくこしらえたアイテム
-                            if (fis[i] == null) {
+                            if (lsvi[i].Checked && fis[i] == null) {
 
                                 var rt = sloc[i].FirstChild as RichTextBox;
 
                                 //上書き保存ではないなら、直接SaveFileDialogインスタンスを操作
                                 this.SaveTextWithSaveFileDialog(rt);
 
-                            } else {
+                            } else if (lsvi[i].Checked && fis[i] != null) {
                             //アプリケーション起動中に開いたアイテム
 
                                 var fi = fis[i];
