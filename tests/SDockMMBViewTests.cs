@@ -83,6 +83,30 @@ public class SDockMMBViewTests
             RightClick(third.Button);
             cm.Items[2].PerformClick();
             Assert.Equal("TextPage2,PicturePage1,TextPage3", Texts(main));
+
+            // Edited pages closed together: only those left checked in the dialog are saved.
+            RightClick(main.First().Button);
+            Answer(delegate { return DialogResult.No; });
+            main.First().ContextMenuStrip.Items[0].PerformClick();
+            string dir = SDockMMBTests.TempDir(), a = Path.Combine(dir, "a.txt"), b = Path.Combine(dir, "B.TXT");
+            File.WriteAllText(a, "a");
+            File.WriteAllText(b, "b");
+            SDockTabPage pa = AddText(form), pb = AddText(form);
+            SDockMMBTests.Drop(pa.FirstChild, a);
+            SDockMMBTests.Drop(pb.FirstChild, b);
+            Assert.Equal("b", pb.FirstChild.Text);
+            ((RichTextBox)pa.FirstChild).AppendText("1");
+            ((RichTextBox)pb.FirstChild).AppendText("2");
+            RightClick(pa.Button);
+            Answer(delegate(Form f)
+            {
+                ((ConfirmFileDiaolg)f).Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "a.txt").Checked = false;
+                return DialogResult.OK;
+            });
+            pa.ContextMenuStrip.Items[3].PerformClick();
+            Assert.Equal("PicturePage1", Texts(main));
+            Assert.Equal("a", File.ReadAllText(a));
+            Assert.Equal("b2", File.ReadAllText(b).TrimEnd());
             form.Close();
         }
     }

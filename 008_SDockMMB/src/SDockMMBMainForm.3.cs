@@ -944,7 +944,7 @@ namespace SDockMMB
 
                                 // A file whose extension is ".rtf" keeps its formatting. Every
                                 // other file is written back as plain text.
-                                if (fi.Extension.Equals(".rtf")) {
+                                if (fi.Extension.ToLower().Equals(".rtf")) {
 
                                     rt.SaveFile(filaname, RichTextBoxStreamType.RichText);
 

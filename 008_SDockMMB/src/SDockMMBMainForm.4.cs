@@ -648,7 +648,7 @@ namespace SDockMMB
                     SDockTabPage tp = (sender as RichTextBox).Parent as SDockTabPage;
                     // A matching text file is loaded into this page after the BeforeTextLoad
                     // check. Other files open in a new tab of another kind.
-                    if (fi != null && sLoadableExtentionsText.Contains(fi.Extension))
+                    if (fi != null && sLoadableExtentionsText.Contains(fi.Extension.ToLower()))
                     {
                         string res = LoadText(fi, tp, true);
                         // An empty result means success, or that the user cancelled in
@@ -703,7 +703,7 @@ namespace SDockMMB
         /// </summary>
         private string LoadText(FileInfo fi, SDockTabPage tp, bool useCheck)
         {
-            if (fi != null && fi.Exists && sLoadableExtentionsText.Contains(fi.Extension))
+            if (fi != null && fi.Exists && sLoadableExtentionsText.Contains(fi.Extension.ToLower()))
             {
                 RichTextBox rt = tp.FirstChild as RichTextBox;
                 if (useCheck && !BeforeTextLoad(rt))
@@ -715,9 +715,9 @@ namespace SDockMMB
                 rt.TextChanged -= rt_TextChanged;
                 try
                 {
-                    // The comparison is exact, so only a lowercase ".rtf" loads as rich text.
-                    // Everything else loads as plain text.
-                    if (fi.Extension.Equals(".rtf"))
+                    // Only ".rtf", in any case, loads as rich text. Everything else loads as plain
+                    // text.
+                    if (fi.Extension.ToLower().Equals(".rtf"))
                     {
                         rt.LoadFile(fi.FullName, RichTextBoxStreamType.RichText);
                     }

@@ -142,8 +142,7 @@ namespace SDockMMB {
 						}
 					} else {
 						string FName = fi.FullName;
-						// The extension test is case-sensitive, so ".RTF" is saved as plain text.
-						if (fi.Extension.Equals(".rtf")) {
+						if (fi.Extension.ToLower().Equals(".rtf")) {
 							rt.SaveFile(FName, RichTextBoxStreamType.RichText);
 						} else {
 							rt.SaveFile(FName, RichTextBoxStreamType.PlainText);
@@ -173,9 +172,9 @@ namespace SDockMMB {
 					// attached again on both the error path and the success path.
 					rt.TextChanged -= new EventHandler(rt_TextChanged);
 					try {
-						// Only the exact extension ".rtf" is read as rich text; anything else is
-						// read as plain text.
-						if (fi.Extension.Equals(".rtf")) {
+						// Only the extension ".rtf", in any case, is read as rich text; anything
+						// else is read as plain text.
+						if (fi.Extension.ToLower().Equals(".rtf")) {
 							rt.LoadFile(ofd.FileName, RichTextBoxStreamType.RichText);
 						} else {
 							rt.LoadFile(ofd.FileName, RichTextBoxStreamType.PlainText);
@@ -242,9 +241,9 @@ namespace SDockMMB {
 					}
 
 					FileInfo fi2 = new FileInfo(sfd.FileName);
-					// Only an exact ".txt" is saved as plain text; every other extension,
+					// Only ".txt", in any case, is saved as plain text; every other extension,
 					// including none, is saved as RTF.
-					if (fi2.Extension.Equals(".txt")) {
+					if (fi2.Extension.ToLower().Equals(".txt")) {
 						try {
 							rt.SaveFile(sfd.FileName, RichTextBoxStreamType.PlainText);
 						} catch (Exception ex) {
