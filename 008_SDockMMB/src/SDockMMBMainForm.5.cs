@@ -181,7 +181,6 @@ namespace SDockMMB {
 						}
 					} catch (Exception ex) {
 						rt.TextChanged += new EventHandler(rt_TextChanged);
-						rt.Tag = null;
 						MessageBox.Show("Error: LoadText:" + ex.Message);
 						return;
 					}
@@ -248,7 +247,6 @@ namespace SDockMMB {
 							rt.SaveFile(sfd.FileName, RichTextBoxStreamType.PlainText);
 						} catch (Exception ex) {
 							MessageBox.Show("Error: SaveText:" + Environment.NewLine + ex.Message);
-							rt.Tag = null;
 							return null;
 						}
 					} else {
@@ -256,7 +254,6 @@ namespace SDockMMB {
 							rt.SaveFile(sfd.FileName, RichTextBoxStreamType.RichText);
 						} catch (Exception ex) {
 							MessageBox.Show("Error: SaveText:" + Environment.NewLine + ex.Message);
-							rt.Tag = null;
 							return null;
 						}
 					}
@@ -785,8 +782,7 @@ namespace SDockMMB {
 			Uri url = e.Url;
 			if (url.AbsoluteUri.StartsWith("file:///")) {
 				string fl = url.LocalPath;
-				if (fl.Length > 8) {
-					fl = fl.Substring(8);
+				if (fl.Length > 0) {
 					try {
 						FileInfo fi = new FileInfo(fl);
 						SetFileInfo(wptp, fi, "Web");
