@@ -230,9 +230,8 @@ namespace SDockMMB
             if (url.AbsoluteUri.StartsWith("file:///"))
             {
                 string fpath = url.LocalPath;
-                if (fpath.Length > 8)
+                if (fpath.Length > 0)
                 {
-                    fpath = fpath.Substring(8);
                     try
                     {
                         System.IO.FileInfo finfo = new System.IO.FileInfo(fpath);
