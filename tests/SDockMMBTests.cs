@@ -172,6 +172,14 @@ public class SDockMMBTests
             while (media.Keyword != "Media" + second && DateTime.Now < end) Application.DoEvents();
             Assert.Equal("Media" + second, media.Keyword);
             Assert.Equal(1, lv.SelectedIndices[0]);
+
+            // After the last item, a file opened outside the list plays to its end.
+            while (lv.SelectedIndices.Count > 0 && DateTime.Now < end) Application.DoEvents();
+            ((MediaLoader)media.FirstChild).LoadFrom(lv[0]);
+            end = DateTime.Now.AddSeconds(3);
+            while (DateTime.Now < end) Application.DoEvents();
+            Assert.Equal("Media" + lv[0].FullName, media.Keyword);
+            Assert.Empty(lv.SelectedIndices);
             form.Close();
         }
     }

@@ -151,7 +151,8 @@ namespace SDockMMB
 		{
 			if( _mylv != null && _mylv.Items.Count > 0)
 			{
-				_mylv.Items[_currentIndex].Selected =false;
+				if( _currentIndex < _mylv.Items.Count)
+					_mylv.Items[_currentIndex].Selected =false;
 				_currentIndex++;
 				if( _currentIndex > _mylv.Items.Count-1)
 					return;
