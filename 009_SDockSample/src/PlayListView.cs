@@ -262,9 +262,9 @@ namespace SDockSample
           items[1] = fi.Extension.Substring(1);
           items[2] = fi.Name.Substring(0, fi.Name.Length - fi.Extension.Length);
           ListViewItem lvi = new ListViewItem(items);
-          _finfo.Add(fi.FullName, lvi);
           lvi.Tag = fi;
           Items.Insert(index, lvi);
+          _finfo.Add(fi.FullName, lvi);
         }
       }
     }
@@ -372,7 +372,7 @@ namespace SDockSample
           {
             if (finfo.DirectoryName.Length > 0)
             {
-              // A supported existing file is added. Anything else is read as a folder, and its
+              // A supported existing file is added. Anything else is read as a folder if one exists, and its
               // top-level supported files are added in the order GetFiles returns them.
               if ( finfo.Exists && MediaLoader.Extentions.Contains(finfo.Extension))
               {
@@ -381,7 +381,7 @@ namespace SDockSample
               else
               {
                 DirectoryInfo dinfo = new DirectoryInfo(finfo.FullName);
-                foreach (var fi in dinfo.GetFiles())
+                foreach (var fi in dinfo.Exists ? dinfo.GetFiles() : new FileInfo[0])
                 {
                   if (fi.Exists && MediaLoader.Extentions.Contains(fi.Extension))
                   {
