@@ -165,6 +165,7 @@ namespace Norterex.Collections {
 		public T GetByLeft(int i) {
 			if (!this._isSortedL) {
 				this._itemsL.Sort(_cmpL);
+				this._l = this._itemsL[0].Left;
 				this._isSortedL = true;
 			}
 			return this._itemsL[i];
@@ -173,6 +174,7 @@ namespace Norterex.Collections {
 		public T GetByTop(int i) {
 			if (!this._isSortedT) {
 				this._itemsT.Sort(_cmpT);
+				this._t = this._itemsT[0].Top;
 				this._isSortedT = true;
 			}
 			return this._itemsT[i];
@@ -181,6 +183,7 @@ namespace Norterex.Collections {
 		public T GetByRight(int i) {
 			if (!this._isSortedR) {
 				this._itemsR.Sort(_cmpR);
+				this._r = this._itemsR[0].Right;
 				this._isSortedR = true;
 			}
 			return this._itemsR[i];
@@ -189,6 +192,7 @@ namespace Norterex.Collections {
 		public T GetByBottom(int i) {
 			if (!this._isSortedB) {
 				this._itemsB.Sort(_cmpB);
+				this._b = this._itemsB[0].Bottom;
 				this._isSortedB = true;
 			}
 			return this._itemsB[i];
