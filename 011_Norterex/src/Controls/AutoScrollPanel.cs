@@ -144,28 +144,30 @@ namespace Norterex.Controls
         }
  
         /// <summary>
-        /// The offsets are relative to the current scroll position. The result is clamped to 0 and
-        /// Maximum, and in bar mode Maximum includes the LargeChange padding.
+        /// The offsets are relative to the current scroll position. The result is clamped to
+        /// Minimum and the reachable maximum, which in bar mode excludes the LargeChange padding.
         /// </summary>
         public void ScrollPointIntoView(int dx, int dy)
         {
             int x = dx + _scrollH.Value;
             int y = dy + _scrollV.Value;
-            if (x < 0)
+            int marginH = _useArrowInputDialog ? 0 : _hlarge - 1;
+            int marginV = _useArrowInputDialog ? 0 : _vlarge - 1;
+            if (x < _scrollH.Minimum)
             {
-                x = 0;
+                x = _scrollH.Minimum;
             }
-            else if (x > _scrollH.Maximum)
+            else if (x > _scrollH.Maximum - marginH)
             {
-                x = _scrollH.Maximum;
+                x = _scrollH.Maximum - marginH;
             }
-            if (y < 0)
+            if (y < _scrollV.Minimum)
             {
-                y = 0;
+                y = _scrollV.Minimum;
             }
-            else if (y > _scrollV.Maximum)
+            else if (y > _scrollV.Maximum - marginV)
             {
-                y = _scrollV.Maximum;
+                y = _scrollV.Maximum - marginV;
             }
             if (_scrollH.Value != x)
             {
@@ -722,7 +724,7 @@ namespace Norterex.Controls
             Control ctr = sender as Control;
             // A click from a control that has been moved out of the inner panel unhooks itself and
             // does nothing.
-            if (!_ctlMainPanel.Equals(ctr.Parent))
+            if (ctr != _ctlMainPanel && !_ctlMainPanel.Equals(ctr.Parent))
             {
                 ctr.Click -= EventItemClicked;
                 return;
@@ -1108,6 +1110,12 @@ namespace Norterex.Controls
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && _aig != null)
+            {
+                _aig.ClickedArrow -= EventClickedArrow;
+                _aig.Dispose();
+                _aig = null;
             }
             base.Dispose(disposing);
         }
