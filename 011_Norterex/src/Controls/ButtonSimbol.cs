@@ -287,9 +287,9 @@ namespace Norterex.Controls
 				}
 				this._penFace = null;
 			}
-			// The gradient is sized to the current client area; a zero width or height here makes
-			// the brush constructor throw.
-			Rectangle orgRgn = new Rectangle(0,0,this.Width,this.Height);
+			// The gradient is sized to the current client area; width and height are kept at least
+			// 1 because the brush constructor needs a non-empty rectangle.
+			Rectangle orgRgn = new Rectangle(0,0,Math.Max(1,this.Width),Math.Max(1,this.Height));
 
 
 			this._brushFace = new LinearGradientBrush( orgRgn,this._colorFace1,_colorFace2,this._gradiendMode);
