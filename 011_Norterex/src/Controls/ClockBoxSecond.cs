@@ -100,7 +100,10 @@ namespace Norterex.Controls
 			#region
 			if(!this.NowDisposing)
 			{
-				this.InvokePaint(this,new PaintEventArgs(this.CreateGraphics(),this.ClientRectangle));
+				using(Graphics g = this.CreateGraphics())
+				{
+					this.InvokePaint(this,new PaintEventArgs(g,this.ClientRectangle));
+				}
 				this.CurrentSecond++;
 			}
 			#endregion
