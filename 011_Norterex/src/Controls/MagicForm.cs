@@ -115,6 +115,9 @@ namespace Norterex.Controls {
 		}
 
 		private void SetChild(Control ctl, string text) {
+			if (this._child != null) {
+				this._child.Disposed -= new EventHandler(_child_Disposed);
+			}
 			this._child = ctl;
 			if (this._child != null) {
 				// ClientSize is set before Dock = Fill and before the child is added, so the form
