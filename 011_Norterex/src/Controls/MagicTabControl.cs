@@ -341,7 +341,7 @@ namespace Norterex.Controls {
                     if (!moved) {
                         MoveToMagicForm(pt, SelectedTab);
                     }
-                } else {
+                } else if (_dragState == DragState.InnerMoving) {
                     if (TabPages.Count > 1) {
                         TabPage tab = null;
                         for (int i = 0; i < TabPages.Count; i++) {
