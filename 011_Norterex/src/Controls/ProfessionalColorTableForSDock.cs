@@ -28,10 +28,8 @@ namespace Norterex.Controls
 		private	Color		m_ForeColor2 = SystemColors.ControlText;
 
 		/// <summary>
-		/// The constructor copies the base professional colours into the backing fields but does
-		/// not compute the derived colours. Until ButtonColor1 or ButtonColor2 is set,
-		/// ToolStripGradientMiddle and ToolStripDropDownBackground stay Color.Empty, and the same
-		/// holds for the tab highlights until TabActiveColor is set.
+		/// The constructor copies the base professional colours into the backing fields and
+		/// computes the derived middle, drop-down, menu strip and tab highlight colours from them.
 		/// </summary>
 		public ProfessionalColorTableForSDock()
 		{
@@ -40,6 +38,9 @@ namespace Norterex.Controls
 			this.m_ButtonColorShadow = base.GripDark;
 			this.m_TabActiveColor = base.CheckBackground;
 			this.m_TabLineColor = base.ToolStripBorder;
+			this.CreateMiddle();
+			this.CreateHighLights();
+			this._MenuStrigpGB = SDockDummyForm.MargeColor(this.m_BackColor,Color.Black,0.9);
 		}
 
 		#region プロパティ
@@ -403,8 +404,8 @@ System.ComponentModel.Category("SDFaceBar")]
 			{
 				this.m_BackColor = value;
 				// The menu strip start colour is derived from the new back colour, so it only
-				// tracks BackColor while it is set through this property. The field initializer
-				// leaves it Color.Empty until the first assignment.
+				// tracks BackColor while it is set through this property. The constructor
+				// computes it from the initial back colour.
 				this._MenuStrigpGB = SDockDummyForm.MargeColor(this.BackColor,Color.Black,0.9);
 			}
 		}
@@ -534,8 +535,7 @@ System.ComponentModel.Category("SDFaceBar")]
 		private static ProfessionalColorTableForSDock CreateSimple()
         {
             // This preset never sets TabActiveColor, so the tab highlights keep the values from
-            // the constructor. Those values are Color.Empty, because the field is assigned
-            // directly there rather than through the property setter.
+            // the constructor, which derives them from the base check background colour.
             var col = new ProfessionalColorTableForSDock();
             col.ButtonColor1 = Color.DimGray;
             col.ButtonColor2 = Color.DimGray;
@@ -551,8 +551,8 @@ System.ComponentModel.Category("SDFaceBar")]
 		//默认，标准色
 		private static ProfessionalColorTableForSDock CreateDefault()
         {
-            // Like Simple, this preset leaves TabActiveColor unset, so its highlight tints are not
-            // computed.
+            // Like Simple, this preset leaves TabActiveColor unset, so its highlight tints come
+            // from the constructor.
             var col = new ProfessionalColorTableForSDock();
 			col.ButtonColor1 = SDockBase.ButtonColor1Def;
 			col.ButtonColor2 = SDockBase.ButtonColor2Def;
