@@ -633,6 +633,7 @@ namespace Norterex.Controls
 		}
 		protected override void OnResize(EventArgs e)
 		{
+			base.OnResize(e);
 			this.SetPadding(this._padding);
 			
 			if(this._leftText != null)
@@ -657,7 +658,10 @@ namespace Norterex.Controls
 				case 0x000f:
 					if(!this._isUsingIME)
 					{
-						OnPaint(new PaintEventArgs(this.CreateGraphics(),this.ClientRectangle));
+						using(Graphics g = this.CreateGraphics())
+						{
+							OnPaint(new PaintEventArgs(g,this.ClientRectangle));
+						}
 					}
 					break;
 			}
