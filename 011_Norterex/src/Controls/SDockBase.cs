@@ -323,9 +323,8 @@ namespace Norterex.Controls
                     // later are not relayed, and handlers attached here stay on this instance even
                     // if they are removed from root afterwards.
                     SDockBase item = root as SDockBase;
-                    // AfterCloseTabPage is not among the relayed handlers, so a copy built from
-                    // another SDockBase does not inherit that event's subscribers.
                     this.e_beforeCloseTabPage += item.e_beforeCloseTabPage;
+                    this.e_afterCloseTabPage += item.e_afterCloseTabPage;
                     this.e_beforeClosePane += item.e_beforeClosePane;
                     this.e_changedSelectedIndex += item.e_changedSelectedIndex;
                     this.e_afterCreatePane += item.e_afterCreatePane;
