@@ -567,7 +567,7 @@ namespace Norterex.Controls
         /// </summary>
         [Description("タブが一枚の時に、自動的に通常のPanel風に外観を変更するか取得・設定します。")]
         [Category("SDBehaviorTab")]
-        [DefaultValue(false)]
+        [DefaultValue(true)]
         public virtual bool UseSinglePanelStyle
         {
             get
