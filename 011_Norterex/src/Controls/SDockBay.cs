@@ -824,6 +824,7 @@ namespace Norterex.Controls {
                         fm.DoDisposeSDockPane = false;
                         if (this.TopLevelControl is Form) {
                             (this.TopLevelControl as Form).TopMost = true;
+                            (this.TopLevelControl as Form).TopMost = false;
                         }
                         fm.Close();
                     }
