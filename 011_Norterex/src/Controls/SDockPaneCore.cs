@@ -502,7 +502,7 @@ namespace Norterex.Controls
 		{
 			bool ret = false;
 			int index = -1;
-			for (int i = _tabFirstVisibleIndex; i < _tps.Count; i++)
+			for (int i = Math.Max(0, _tabFirstVisibleIndex); i < _tps.Count; i++)
 			{
 				if (_tps[i].Button.Visible)
 				{
