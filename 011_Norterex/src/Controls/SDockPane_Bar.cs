@@ -879,7 +879,7 @@ namespace Norterex.Controls
 			}
 			set
 			{
-				if(this.b_BarColor.Equals(this.BackColor) == false)
+				if(this.b_BarColor.Equals(value) == false)
 				{
 					this.b_BarColor = value;
 					this._tabbar.BackColorTemp = value;
