@@ -41,7 +41,7 @@ namespace Norterex.Drawing
 				else
 				{
 					Color colorTemp = Color.FromName(value);
-					if(!colorTemp.IsEmpty)
+					if(colorTemp.IsKnownColor)
 					{
 						return colorTemp;
 					}
