@@ -277,7 +277,7 @@ namespace Norterex.Serialization
                 return base.IsValid(context, value);
             }
 
-            MessageBox.Show(value.GetType().ToString());
+            System.Diagnostics.Debug.WriteLine(value == null ? "null" : value.GetType().ToString());
             return base.IsValid(context, value);
         }
    
