@@ -320,25 +320,25 @@ namespace SDockMMB
         {
             ContextMenuStrip cm = new ContextMenuStrip();
 
-            ToolStripMenuItem tmiLeftClose = new ToolStripMenuItem("このページを閉じる");
-            ToolStripMenuItem tmiRightClear = new ToolStripMenuItem("左にある同系統のページを閉じる");
-            ToolStripMenuItem tmiSameClear = new ToolStripMenuItem("右にある同系統のページを閉じる");
-            ToolStripMenuItem tmiAllClear = new ToolStripMenuItem("同系統のページを全て閉じる");
+            ToolStripMenuItem tmiClose = new ToolStripMenuItem("このページを閉じる");
+            ToolStripMenuItem tmiCloseLeft = new ToolStripMenuItem("左にある同系統のページを閉じる");
+            ToolStripMenuItem tmiCloseRight = new ToolStripMenuItem("右にある同系統のページを閉じる");
+            ToolStripMenuItem tmiCloseAll = new ToolStripMenuItem("同系統のページを全て閉じる");
             // Each item carries keyMdf in Tag. The close handlers read it back to decide which
             // pages count as the same kind.
-            tmiLeftClose.Tag = keyMdf;
-            tmiRightClear.Tag = keyMdf;
-            tmiSameClear.Tag = keyMdf;
-            tmiAllClear.Tag = keyMdf;
-            tmiLeftClose.Click += new EventHandler(tmiClose_Click);
-            tmiRightClear.Click += new EventHandler(tmiCloseLeft_Click);
-            tmiSameClear.Click += new EventHandler(tmiCloseRight_Click);
-            tmiAllClear.Click += new EventHandler(tmiCloseAll_Click);
+            tmiClose.Tag = keyMdf;
+            tmiCloseLeft.Tag = keyMdf;
+            tmiCloseRight.Tag = keyMdf;
+            tmiCloseAll.Tag = keyMdf;
+            tmiClose.Click += new EventHandler(tmiClose_Click);
+            tmiCloseLeft.Click += new EventHandler(tmiCloseLeft_Click);
+            tmiCloseRight.Click += new EventHandler(tmiCloseRight_Click);
+            tmiCloseAll.Click += new EventHandler(tmiCloseAll_Click);
             cm.Opened += ToolStripDrowDown_Opened;
-            cm.Items.Add(tmiLeftClose);
-            cm.Items.Add(tmiRightClear);
-            cm.Items.Add(tmiSameClear);
-            cm.Items.Add(tmiAllClear);
+            cm.Items.Add(tmiClose);
+            cm.Items.Add(tmiCloseLeft);
+            cm.Items.Add(tmiCloseRight);
+            cm.Items.Add(tmiCloseAll);
             return cm;
         }
 
