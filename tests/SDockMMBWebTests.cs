@@ -262,6 +262,11 @@ public class SDockMMBWebTests
                 DateTime end = DateTime.Now.AddSeconds(10);
                 while (tp.Icon == null && DateTime.Now < end) Application.DoEvents();
                 Assert.NotNull(tp.Icon);
+
+                // A finished local page records its file.
+                string file = Path.Combine(Path.GetTempPath(), "page.html");
+                Call(tp.FirstChild, "OnDocumentCompleted", new WebBrowserDocumentCompletedEventArgs(new Uri(file)));
+                Assert.Equal("Web" + file, tp.Keyword);
                 form.Close();
             }
         }
