@@ -38,20 +38,18 @@ namespace SDockMMB
         }
         public void Append(Point screenPoint)
         {
-            // dy holds the horizontal distance and dx the vertical one, the reverse of what the
-            // names suggest.
-            int dy = Math.Abs(screenPoint.X - this._ptSrc.X);
-            int dx = Math.Abs(screenPoint.Y - this._ptSrc.Y);
+            int dx = Math.Abs(screenPoint.X - this._ptSrc.X);
+            int dy = Math.Abs(screenPoint.Y - this._ptSrc.Y);
             // Moves under 32 pixels on both axes are ignored and the start point stays, so small
             // moves add up until one is long enough.
-            if (dy < 32.0 && dx < 32.0)
+            if (dx < 32.0 && dy < 32.0)
             {
                 return;
             }
 
             char ch = (char)0;
             // yoko
-            if (dy > dx)
+            if (dx > dy)
             {
                 ch = screenPoint.X < this._ptSrc.X ? '←' : '→';
             }

@@ -134,8 +134,7 @@ namespace SDockMMB
             set
             {
                 // Clamped to the range 0..MaxPlayerCnt; 0 is the lowest value it keeps.
-                int min = Math.Max(0, Math.Min(this._maxPlayerCnt, value));
-                this._selectedPlayer = min;
+                this._selectedPlayer = Math.Max(0, Math.Min(this._maxPlayerCnt, value));
             }
         }
         public MediaLoader Loader

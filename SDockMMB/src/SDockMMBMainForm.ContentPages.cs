@@ -482,13 +482,13 @@ namespace SDockMMB {
 			wptp.Image = _imageList[2];
 
 			ContextMenuStrip mcon = CreateBaseContext(wptp, "Web");
-			ToolStripMenuItem mTsiOpen = new ToolStripMenuItem("保存");
-			mTsiOpen.Click += new EventHandler(tmiWebSave_Click);
-			mTsiOpen.Image = _imageList[15];
+			ToolStripMenuItem mTsiSave = new ToolStripMenuItem("保存");
+			mTsiSave.Click += new EventHandler(tmiWebSave_Click);
+			mTsiSave.Image = _imageList[15];
 			ToolStripMenuItem mTsiFav = new ToolStripMenuItem("お気に入りに追加");
 			mTsiFav.Click += new EventHandler(tmiWebFavorites_Click);
 			mTsiFav.Image = _imageList[6];
-			mcon.Items.Add(mTsiOpen);
+			mcon.Items.Add(mTsiSave);
 			mcon.Items.Add(mTsiFav);
 			wptp.ContextMenuStrip = mcon;
 

@@ -298,15 +298,15 @@ namespace Norterex.Controls
 
             if (this._pointCurrent.Height > 0)
             {
-                int bottom = buttonArrowRight.Left - 1;
-                int top = buttonArrowLeft.Right + 1;
+                int right = buttonArrowRight.Left - 1;
+                int left = buttonArrowLeft.Right + 1;
 
                 // Maps Y/Height onto the vertical gap between the inner Up and Down buttons, with
                 // the +1.5 rounding the result. With the default layout, Y=50 and Height=100 give
                 // 0.5*21+40+1.5, which is 52.
                 int pos = (int)((double)this._pointCurrent.Y / (double)(this._pointCurrent.Height) * (buttonArrowDown.Top - buttonArrowUp.Bottom + 1) + buttonArrowUp.Bottom + 1.5);
 
-                e.Graphics.DrawLine(_pointPen, top, pos, bottom, pos);
+                e.Graphics.DrawLine(_pointPen, left, pos, right, pos);
             }
 
 

@@ -100,47 +100,47 @@ namespace Norterex.Controls {
 		#endregion
 
 		/// <summary>
-		/// left, right and bottom hold the tip, the head base line and the shaft end along the
+		/// tip, headBase and shaftEnd hold the tip, the head base line and the shaft end along the
 		/// arrow's axis. Up with 30x24 gives tip (15,4), base (6,15)-(23,15), and shaft
 		/// LTRB(11,14,18,19). The shaft is Width-23 wide, so it starts one pixel inside the head.
 		/// </summary>
 		private void CalcSize() {
-			int left, right, bottom;
+			int tip, headBase, shaftEnd;
 			if (this._type == Allowtype.Up) {
-				left = 4;
-				right = this.Height - (this.Height / 3) - 1;
-				bottom = this.Height - 5;
-				this._pl[0] = new Point(this.Width / 2, left);
-				this._pl[1] = new Point(6, right);
-				this._pl[2] = new Point(this.Width - 7, right);
-				this._rect = Rectangle.FromLTRB(11, right - 1, this.Width - 12, bottom);
+				tip = 4;
+				headBase = this.Height - (this.Height / 3) - 1;
+				shaftEnd = this.Height - 5;
+				this._pl[0] = new Point(this.Width / 2, tip);
+				this._pl[1] = new Point(6, headBase);
+				this._pl[2] = new Point(this.Width - 7, headBase);
+				this._rect = Rectangle.FromLTRB(11, headBase - 1, this.Width - 12, shaftEnd);
 
 			} else if (this._type == Allowtype.Down) {
-				left = this.Height - 5;
-				right = 1 + (this.Height / 3);
-				bottom = 4;
-				this._pl[0] = new Point(this.Width / 2, left);
-				this._pl[1] = new Point(6, right);
-				this._pl[2] = new Point(this.Width - 7, right);
-				this._rect = Rectangle.FromLTRB(11, bottom, this.Width - 12, right + 1);
+				tip = this.Height - 5;
+				headBase = 1 + (this.Height / 3);
+				shaftEnd = 4;
+				this._pl[0] = new Point(this.Width / 2, tip);
+				this._pl[1] = new Point(6, headBase);
+				this._pl[2] = new Point(this.Width - 7, headBase);
+				this._rect = Rectangle.FromLTRB(11, shaftEnd, this.Width - 12, headBase + 1);
 			} else if (this._type == Allowtype.Right) {
-				left = this.Width - 5;
-				right = 1 + (this.Width / 3);
-				bottom = 4;
-				this._pl[0] = new Point(left, this.Height / 2);
-				this._pl[1] = new Point(right, 6);
-				this._pl[2] = new Point(right, this.Height - 7);
+				tip = this.Width - 5;
+				headBase = 1 + (this.Width / 3);
+				shaftEnd = 4;
+				this._pl[0] = new Point(tip, this.Height / 2);
+				this._pl[1] = new Point(headBase, 6);
+				this._pl[2] = new Point(headBase, this.Height - 7);
 				// A horizontal shaft spans y from 9 to Height-10, that is Height-19.
-				this._rect = Rectangle.FromLTRB(bottom, 9, right + 1, this.Height - 10);
+				this._rect = Rectangle.FromLTRB(shaftEnd, 9, headBase + 1, this.Height - 10);
 
 			} else {
-				left = 4;
-				right = this.Width - (this.Width / 3) - 1;
-				bottom = this.Width - 5;
-				this._pl[0] = new Point(left, this.Height / 2);
-				this._pl[1] = new Point(right, 6);
-				this._pl[2] = new Point(right, this.Height - 7);
-				this._rect = Rectangle.FromLTRB(right - 1, 9, bottom, this.Height - 10);
+				tip = 4;
+				headBase = this.Width - (this.Width / 3) - 1;
+				shaftEnd = this.Width - 5;
+				this._pl[0] = new Point(tip, this.Height / 2);
+				this._pl[1] = new Point(headBase, 6);
+				this._pl[2] = new Point(headBase, this.Height - 7);
+				this._rect = Rectangle.FromLTRB(headBase - 1, 9, shaftEnd, this.Height - 10);
 			}
 		}
 

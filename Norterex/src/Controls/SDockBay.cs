@@ -2180,38 +2180,36 @@ namespace Norterex.Controls {
             /// </summary>
             internal Rectangle GetBodyBounds() {
                 if (!_bodyBoundsInited) {
-                    int leftAdder = 0;
-                    int topAdder = 0;
-                    // These hold the width and height, not right and bottom edges; the Rectangle
-                    // constructor below takes width and height.
-                    int rightAdder = _owner.Width;
-                    int bottomAdder = _owner.Height;
+                    int bodyX = 0;
+                    int bodyY = 0;
+                    int bodyWidth = _owner.Width;
+                    int bodyHeight = _owner.Height;
                     if (_hiding.ContainsKey(SDockDirection.Top)) {
                         int hh = _hiding[SDockDirection.Top].HidingHeight;
                         // A top strip moves the body down and makes it shorter. Example: owner
                         // 400x300 with a top strip 24 high gives the body (0,24,400,276).
-                        topAdder += hh;
-                        bottomAdder -= hh;
+                        bodyY += hh;
+                        bodyHeight -= hh;
                     }
                     if (_hiding.ContainsKey(SDockDirection.Left)) {
                         int hw = _hiding[SDockDirection.Left].HidingWidth;
-                        leftAdder += hw;
-                        rightAdder -= hw;
+                        bodyX += hw;
+                        bodyWidth -= hw;
                     }
                     if (_hiding.ContainsKey(SDockDirection.Bottom)) {
                         int hh = _hiding[SDockDirection.Bottom].HidingHeight;
                         // A bottom strip only shortens the body, because its origin stays the
                         // same.
-                        bottomAdder -= hh;
+                        bodyHeight -= hh;
                     }
                     if (_hiding.ContainsKey(SDockDirection.Right)) {
                         int hw = _hiding[SDockDirection.Right].HidingWidth;
-                        rightAdder -= hw;
+                        bodyWidth -= hw;
                     }
                     // The left and right strips span the full height, while the top and bottom
                     // strips are taken from the height only. Example: a left strip 24 wide and a
                     // top strip 24 high on 400x300 give (24,24,376,276).
-                    _bodyBounds = new Rectangle(leftAdder, topAdder, rightAdder, bottomAdder);
+                    _bodyBounds = new Rectangle(bodyX, bodyY, bodyWidth, bodyHeight);
                     _bodyBoundsInited = true;
                 }
                 return _bodyBounds;
