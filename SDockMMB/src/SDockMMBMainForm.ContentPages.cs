@@ -34,8 +34,7 @@ namespace SDockMMB {
 			if (rtb == null) {
 				return;
 			}
-			int tl = (int)tsmi.Tag;
-			rtb.TabSpaceLength = tl;
+			rtb.TabSpaceLength = (int)tsmi.Tag;
 
 			// Only one child is expected to be checked, so the loop stops at the first checked
 			// item before the clicked one is checked.

@@ -114,7 +114,7 @@ namespace Norterex.Controls
 		public int AroundTime{get{return this._aroundTime;}set{this._aroundTime = value;}}
 		public bool ShouldSerializeAroundTime()
 		{
-			return (this._aroundTime != 60000)?true:false;
+			return this._aroundTime != 60000;
 		}
 		/// <summary>
 		/// The timer starts only on a change from false to true and stops only on a change from

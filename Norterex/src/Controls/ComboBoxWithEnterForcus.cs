@@ -89,7 +89,7 @@ namespace Norterex.Controls
         /// </summary>
         public Control ControlForToolTip 
         {
-            get { return (Control)this; }
+            get { return this; }
         }
         
         /// <summary>

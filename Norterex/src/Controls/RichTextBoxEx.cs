@@ -520,8 +520,7 @@ namespace Norterex.Controls
 		/// <returns></returns>
 		private int GetCurrentScrollLine()
 		{
-			int res = (int)SendMessageA(this.Handle, EM_GETTHUMB, 0, 0);
-			return res;
+			return (int)SendMessageA(this.Handle, EM_GETTHUMB, 0, 0);
 		}
 
 		private void SetLeftTextBox()

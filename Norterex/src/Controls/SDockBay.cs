@@ -3713,8 +3713,7 @@ namespace Norterex.Controls {
                 this.b_TabActiveColor = value;
                 // The drop-highlight colour is the active tab colour blended with BackColor at .5.
                 // It must be set again after BackColor changes to follow it.
-                Color newColor = SDockDummyForm.MargeColor(value, this.BackColor, .5);
-                _activeColorDum = newColor;
+                _activeColorDum = SDockDummyForm.MargeColor(value, this.BackColor, .5);
                 foreach (SDockPane pn in _items) {
                     pn.TabActiveColor = value;
                 }
@@ -4361,8 +4360,7 @@ namespace Norterex.Controls {
                 if (currentControl == null) {
                     return null;
                 }
-                SDockPane active = (fm as SDockForm).Pane;
-                return active;
+                return (fm as SDockForm).Pane;
             }
             return null;
         }

@@ -398,8 +398,7 @@ namespace Norterex.Controls
             }
 
 
-            Point cPoint = new Point(centX, centY);
-            return cPoint;
+            return new Point(centX, centY);
         }
 
         #endregion

@@ -292,8 +292,7 @@ namespace Norterex.Controls
 
 			if(nowBay == null)
 			{
-				Rectangle rr = this.ClientRectangle;
-				return rr.Contains(cliPoint);
+				return this.ClientRectangle.Contains(cliPoint);
 			}
 
 				SDockBay.MergeCondition condi = nowBay.CanMergeWithoutHelper;
@@ -344,8 +343,7 @@ namespace Norterex.Controls
 					
 			if(DockParentBay == null)
 			{
-				Rectangle rr = this.ClientRectangle;
-				return rr.Contains(cliPoint);
+				return this.ClientRectangle.Contains(cliPoint);
 			}
 			else
 			{
@@ -354,8 +352,7 @@ namespace Norterex.Controls
 				switch(condi)
 				{
 					case SDockBay.MergeCondition.Always:
-						Rectangle r = this.ClientRectangle;
-						return r.Contains(cliPoint);
+						return this.ClientRectangle.Contains(cliPoint);
 
 					case SDockBay.MergeCondition.OnlyTabPage:
 

@@ -340,8 +340,7 @@ namespace Norterex.Serialization
                         }
                     }
                 }
-                StandardValuesCollection sc = new StandardValuesCollection(vf.ToArray());
-                return sc;
+                return new StandardValuesCollection(vf.ToArray());
             }
             else
             {
@@ -433,8 +432,7 @@ namespace Norterex.Serialization
                         }
                     }
                 }
-                StandardValuesCollection sc = new StandardValuesCollection(vf.ToArray());
-                return sc;
+                return new StandardValuesCollection(vf.ToArray());
             }
             else
             {
