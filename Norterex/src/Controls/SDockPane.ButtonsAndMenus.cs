@@ -470,25 +470,25 @@ namespace Norterex.Controls
             _timerSliding = new System.Windows.Forms.Timer();
             // One timer serves both slide buttons. Its Tag chooses the direction on each 100 ms
             // tick.
-            _timerSliding.Tick += new EventHandler(_timer_TickL);
+            _timerSliding.Tick += new EventHandler(_timerSliding_Tick);
             _timerSliding.Interval = 100;
-            _clickdeleL = new EventHandler(EventClickButtonLeft);
+            _slideStepHandler = new EventHandler(EventSlideStep);
 
-            _buttonL.MouseDown += new MouseEventHandler( buttonPinL_MouseClick);
-            _buttonR.MouseDown += new MouseEventHandler(buttonPinR_MouseClick);
-            _buttonL.MouseUp += new MouseEventHandler(buttonPinL_MouseUp);
-            _buttonR.MouseUp += new MouseEventHandler(buttonPinR_MouseUp);
+            _buttonL.MouseDown += new MouseEventHandler( buttonSlideL_MouseDown);
+            _buttonR.MouseDown += new MouseEventHandler(buttonSlideR_MouseDown);
+            _buttonL.MouseUp += new MouseEventHandler(buttonSlideL_MouseUp);
+            _buttonR.MouseUp += new MouseEventHandler(buttonSlideR_MouseUp);
 
-            _buttonL.MouseLeave += new EventHandler(buttonPinL_MouseLeave);
-            _buttonR.MouseLeave += new EventHandler(buttonPinR_MouseLeave);
+            _buttonL.MouseLeave += new EventHandler(buttonSlideL_MouseLeave);
+            _buttonR.MouseLeave += new EventHandler(buttonSlideR_MouseLeave);
 
-            _buttonL.DragEnter += new DragEventHandler(buttonPinL_DragEnter);
-            _buttonL.DragLeave += new EventHandler(buttonPinL_DragLeave);
-            _buttonR.DragEnter += new DragEventHandler(buttonPinR_DragEnter);
-            _buttonR.DragLeave += new EventHandler(buttonPinR_DragLeave);
+            _buttonL.DragEnter += new DragEventHandler(buttonSlideL_DragEnter);
+            _buttonL.DragLeave += new EventHandler(buttonSlideL_DragLeave);
+            _buttonR.DragEnter += new DragEventHandler(buttonSlideR_DragEnter);
+            _buttonR.DragLeave += new EventHandler(buttonSlideR_DragLeave);
 
-            _buttonL.DragDrop += new DragEventHandler(buttonPinL_DragDrop);
-            _buttonR.DragDrop += new DragEventHandler(buttonPinR_DragDrop);
+            _buttonL.DragDrop += new DragEventHandler(buttonSlideL_DragDrop);
+            _buttonR.DragDrop += new DragEventHandler(buttonSlideR_DragDrop);
 
             _tabbar.DragEnter += new DragEventHandler(_tabbar_DragEnter);
             _tabbar.DragOver += new DragEventHandler(_tabbar_DragOver);
@@ -517,7 +517,7 @@ namespace Norterex.Controls
                 }
                 // The handler is detached before Dispose so a queued tick does not run against
                 // nulled fields.
-                _timerSliding.Tick -= new EventHandler(_timer_TickL);
+                _timerSliding.Tick -= new EventHandler(_timerSliding_Tick);
                 _timerSliding.Dispose();
             }
             // _dea holds a DragEventArgs from a drag in progress and is dropped together with the
@@ -581,7 +581,7 @@ namespace Norterex.Controls
             _tabbar.Invalidate();
         }
 
-        private void buttonPinR_MouseUp(object sender, MouseEventArgs e)
+        private void buttonSlideR_MouseUp(object sender, MouseEventArgs e)
         {
             if( _timerSliding != null )
             {
@@ -593,7 +593,7 @@ namespace Norterex.Controls
                 {
                     // A null sender selects the next tab, and a non-null sender selects the
                     // previous one. The right button passes null and the left button passes this.
-                    EventClickButtonLeft(null, EventArgs.Empty);
+                    EventSlideStep(null, EventArgs.Empty);
                 }
                 else
                 {
@@ -602,7 +602,7 @@ namespace Norterex.Controls
             }
         }
 
-        private void buttonPinL_MouseUp(object sender, MouseEventArgs e)
+        private void buttonSlideL_MouseUp(object sender, MouseEventArgs e)
         {
             if( _timerSliding != null )
             {
@@ -610,7 +610,7 @@ namespace Norterex.Controls
                 _timerSliding.Stop();
                 if (!_doneSliding)
                 {
-                    EventClickButtonLeft(this, EventArgs.Empty);
+                    EventSlideStep(this, EventArgs.Empty);
                 }
                 else
                 {
@@ -619,7 +619,7 @@ namespace Norterex.Controls
             }
         }
 
-        private void buttonPinR_MouseLeave(object sender, EventArgs e)
+        private void buttonSlideR_MouseLeave(object sender, EventArgs e)
         {            
             if (_timerSliding != null && _timerSliding.Enabled)
             {
@@ -629,7 +629,7 @@ namespace Norterex.Controls
             }
         }
 
-        private void buttonPinL_MouseLeave(object sender, EventArgs e)
+        private void buttonSlideL_MouseLeave(object sender, EventArgs e)
         {
             if (_timerSliding != null && _timerSliding.Enabled)
             {
@@ -639,7 +639,7 @@ namespace Norterex.Controls
             }
         }
 
-        private void buttonPinR_MouseClick(object sender, MouseEventArgs e)
+        private void buttonSlideR_MouseDown(object sender, MouseEventArgs e)
         {
             if (_timerSliding != null)
             {
@@ -652,7 +652,7 @@ namespace Norterex.Controls
             }
         }
 
-        private void buttonPinL_MouseClick(object sender, MouseEventArgs e)
+        private void buttonSlideL_MouseDown(object sender, MouseEventArgs e)
         {
             if (_timerSliding != null)
             {
@@ -663,7 +663,7 @@ namespace Norterex.Controls
             }
         }
 
-        private void EventClickButtonLeft(object sender, EventArgs e)
+        private void EventSlideStep(object sender, EventArgs e)
         {            
             // The flag is set before moving, so MouseUp does not add one more step after the timer
             // has already stepped.
@@ -678,21 +678,21 @@ namespace Norterex.Controls
             }
         }
 
-        private void _timer_TickL(object sender, EventArgs e)
+        private void _timerSliding_Tick(object sender, EventArgs e)
         {
             if (_timerSliding.Tag != null)
             {
-                // The timer's sender is replaced by this or null, because EventClickButtonLeft
+                // The timer's sender is replaced by this or null, because EventSlideStep
                 // treats the sender as the direction flag.
-                Invoke(_clickdeleL, new object[] { this, EventArgs.Empty });
+                Invoke(_slideStepHandler, new object[] { this, EventArgs.Empty });
             }
             else
             {
-                Invoke(_clickdeleL, new object[] { null, EventArgs.Empty });
+                Invoke(_slideStepHandler, new object[] { null, EventArgs.Empty });
             }
         }
 
-        private void buttonPinR_DragDrop(object sender, DragEventArgs e)
+        private void buttonSlideR_DragDrop(object sender, DragEventArgs e)
         {
             if (e != null && e.Data.GetDataPresent(typeof(SDockTabPage)))
             {
@@ -704,40 +704,40 @@ namespace Norterex.Controls
                     SDockTabPage page = SelectedTab;
                     // Sliding is stopped before the drop is handled, so the tab list does not move
                     // under the insert.
-                    buttonPinR_MouseLeave(_buttonR, EventArgs.Empty);
+                    buttonSlideR_MouseLeave(_buttonR, EventArgs.Empty);
                     page.Button.DoOnDragDrop(e);
                 }
                 else
                 {
-                    buttonPinR_MouseLeave(_buttonR, EventArgs.Empty);
+                    buttonSlideR_MouseLeave(_buttonR, EventArgs.Empty);
                     this.OnDragDrop(e);
                 }
             }
             _dea = null;            
         }
 
-        private void buttonPinL_DragDrop(object sender, DragEventArgs e)
+        private void buttonSlideL_DragDrop(object sender, DragEventArgs e)
         {
-            buttonPinL_MouseLeave(_buttonL, EventArgs.Empty);
+            buttonSlideL_MouseLeave(_buttonL, EventArgs.Empty);
             if (e != null && e.Data.GetDataPresent(typeof(SDockTabPage)))
             {
                 e.Effect = DragDropEffects.Move;
                 if (SelectedTab != null)
                 {
                     SDockTabPage page = SelectedTab;
-                    buttonPinL_MouseLeave(_buttonL, EventArgs.Empty);
+                    buttonSlideL_MouseLeave(_buttonL, EventArgs.Empty);
                     page.Button.DoOnDragDrop(e);
                 }
                 else
                 {
-                    buttonPinL_MouseLeave(_buttonL, EventArgs.Empty);
+                    buttonSlideL_MouseLeave(_buttonL, EventArgs.Empty);
                     this.OnDragDrop(e);
                 }
             }
             _dea = null;
         }
 
-        private void buttonPinR_DragLeave(object sender, EventArgs e)
+        private void buttonSlideR_DragLeave(object sender, EventArgs e)
         {
             Point pt = Cursor.Position;
 
@@ -747,21 +747,21 @@ namespace Norterex.Controls
             {
                 if (_dea != null)
                 {
-                    buttonPinR_MouseLeave(_buttonR, EventArgs.Empty);
-                    buttonPinR_DragDrop(sender, _dea);
+                    buttonSlideR_MouseLeave(_buttonR, EventArgs.Empty);
+                    buttonSlideR_DragDrop(sender, _dea);
                 }
                 else
                 {
-                    buttonPinR_MouseLeave(_buttonR, EventArgs.Empty);
+                    buttonSlideR_MouseLeave(_buttonR, EventArgs.Empty);
                 }
             }
             else
             {
-                this.buttonPinR_MouseLeave(_buttonR, EventArgs.Empty);
+                this.buttonSlideR_MouseLeave(_buttonR, EventArgs.Empty);
             }
         }
 
-        private void buttonPinR_DragEnter(object sender, DragEventArgs e)
+        private void buttonSlideR_DragEnter(object sender, DragEventArgs e)
         {
             if (e.Data.GetDataPresent(typeof(SDockTabPage)))
             {
@@ -769,39 +769,39 @@ namespace Norterex.Controls
                 _dea = e;
                 // A drag that enters the button starts sliding as if the button had been pressed,
                 // so a tab can be dragged to tabs that are out of view.
-                buttonPinR_MouseClick(_buttonR, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                buttonSlideR_MouseDown(_buttonR, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             }
         }
 
-        private void buttonPinL_DragLeave(object sender, EventArgs e)
+        private void buttonSlideL_DragLeave(object sender, EventArgs e)
         {
-            buttonPinL_MouseLeave(_buttonL, EventArgs.Empty);
+            buttonSlideL_MouseLeave(_buttonL, EventArgs.Empty);
             Point pt = Cursor.Position;
             if (_buttonL.ClientRectangle.Contains(_buttonL.PointToClient(pt)))
             {
                 if (_dea != null)
                 {
-                    buttonPinL_MouseLeave(_buttonL, EventArgs.Empty);
-                    buttonPinL_DragDrop(sender, _dea);
+                    buttonSlideL_MouseLeave(_buttonL, EventArgs.Empty);
+                    buttonSlideL_DragDrop(sender, _dea);
                 }
                 else
                 {
-                    buttonPinL_MouseLeave(_buttonL, EventArgs.Empty);
+                    buttonSlideL_MouseLeave(_buttonL, EventArgs.Empty);
                 }
             }
             else
             {
-                this.buttonPinL_MouseLeave(_buttonL, EventArgs.Empty);
+                this.buttonSlideL_MouseLeave(_buttonL, EventArgs.Empty);
             }
         }
 
-        private void buttonPinL_DragEnter(object sender, DragEventArgs e)
+        private void buttonSlideL_DragEnter(object sender, DragEventArgs e)
         {
             if (e.Data.GetDataPresent(typeof(SDockTabPage)))
             {
                 e.Effect = DragDropEffects.Move;
                 _dea = e;
-                buttonPinL_MouseClick(_buttonL, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                buttonSlideL_MouseDown(_buttonL, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             }
         }
 

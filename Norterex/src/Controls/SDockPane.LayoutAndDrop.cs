@@ -27,7 +27,7 @@ namespace Norterex.Controls
 		private bool _cmPageSelClosedNoClick, _firstShowing = true;
 		private int _menuBuff;
 		private System.Windows.Forms.Timer _timerSliding, _timerAutoShow;
-		private EventHandler _clickdeleL, _deleTimerAutoShow;
+		private EventHandler _slideStepHandler, _deleTimerAutoShow;
 		private bool _doneSliding;
 		private int _timerAutoShowInterval = AutoShowIntervalDef;
 		private DragEventArgs _dea;
