@@ -951,10 +951,10 @@ namespace Norterex.Controls {
                     return true;
                 case SDockDirection.Bottom:
                     if (!_items.ContainsHiding(SDockDirection.Bottom)) {
-                        w = pane.HidingHeight;
-                        h = pane.Height;
-                        hideRect = new Rectangle(bodyBounds.X, ClientRectangle.Height - w, bodyBounds.Width, w);
-                        childRect = new Rectangle(bodyBounds.X, bodyBounds.Y, bodyBounds.Width, bodyBounds.Height - w);
+                        w = pane.Width;
+                        h = pane.HidingHeight;
+                        hideRect = new Rectangle(bodyBounds.X, ClientRectangle.Height - h, bodyBounds.Width, h);
+                        childRect = new Rectangle(bodyBounds.X, bodyBounds.Y, bodyBounds.Width, bodyBounds.Height - h);
                         pane.HideLastSize = pane.Size;
                         this.BeginUpdate();
                         _items.BeginUpdateAllItem(new SDockDirection[] { SDockDirection.Top, SDockDirection.Left, SDockDirection.Right });
