@@ -933,7 +933,7 @@ namespace SDockMMB
                                 //上書き保存ではないなら、直接SaveFileDialogインスタンスを操作
                                 this.SaveTextWithSaveFileDialog(rt);
 
-                            } else if (lsvi[i].Checked && fis[i] != null) {
+                            } else if (lsvi[i].Checked) {
                             //アプリケーション起動中に開いたアイテム
 
                                 var fi = fis[i];
