@@ -109,6 +109,14 @@ public class AddinTests
             box.Undo();
             Assert.Equal("Xabc", box.Text);
         }
+        TemplateTab two = Tab("a", "1", "b", "2");
+        Recorder saves = new Recorder();
+        two.addPreservationObserver(saves);
+        ((TemplatePage)two.TabPages[0]).change();
+        ((TemplatePage)two.TabPages[1]).change();
+        two.delPage(1);
+        ((TemplatePage)two.TabPages[0]).preservation();
+        Assert.Equal(1, saves.Saves);
     }
 
     [Fact]

@@ -119,9 +119,18 @@ public class NorterexTests
         list.Add(new FormatHolderDate("d", "yyyy/MM"));
         dict.Add("settings", s);
         dict.Add("formats", list);
+        SDockBaseConfig style = new SDockBaseConfig(null);
+        style.Font = new Font(FontFamily.GenericSansSerif, 10.5f, FontStyle.Bold);
+        dict.Add("style", style);
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         new QuadatraSerializer("root").Serialize(dict, file);
 
         var back = (QuadatraDictionary<string, IWelnovoSerializable>)new QuadatraSerializer("root").DeSerialize(file);
+        System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        Font font = ((SDockBaseConfig)back["style"]).Font;
+        Assert.Equal(10.5f, font.Size);
+        Assert.Equal(FontStyle.Bold, font.Style);
         NxSettings s2 = (NxSettings)back["settings"];
         Assert.Equal(Keys.Control | Keys.F3, s2.Key);
         Assert.Equal(s.Rect, s2.Rect);
@@ -301,10 +310,15 @@ public class NorterexTests
         Assert.Equal("c", d[0].Key);
 
         SortedByRectList<NxRect> l = new SortedByRectList<NxRect>();
-        l.Add(new NxRect(0, 0, 10, 10));
-        l.Add(new NxRect(5, -3, 20, 8));
+        NxRect a = new NxRect(0, 0, 10, 10), b = new NxRect(5, -3, 20, 8);
+        l.Add(a);
+        l.Add(b);
         Assert.Equal(Rectangle.FromLTRB(0, -3, 20, 10), l.Rect);
         Assert.Equal(20, l.GetByRight(0).Right);
+        l.Remove(a);
+        l.Remove(b);
+        Assert.Equal(int.MinValue, l.Left);
+        Assert.Equal(Rectangle.Empty, l.Rect);
     }
 
     [Fact]

@@ -313,6 +313,12 @@ public class SDockMMBViewTests
             tsp.ContextMenuStrip.Items[0].PerformClick();
             Assert.Equal(0, tool.Items.Count);
             Assert.True(inPage.Items.Count >= n);
+            Size size = tsp.Pane.Size;
+            tsp.Pane.Size = new Size(150, 100);
+            Application.DoEvents();
+            Assert.Equal(new Size(16, 16), inPage.ImageScalingSize);
+            Assert.True(inPage.Items.Cast<ToolStripItem>().Max(i => i.Bounds.Bottom) <= inPage.Height);
+            tsp.Pane.Size = size;
             Click(form, "mTSMenuResetTSTool");
             Assert.Equal(n, tool.Items.Count);
             Click(form, "mTSMenuSVToolStrip");

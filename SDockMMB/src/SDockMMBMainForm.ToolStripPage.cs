@@ -42,9 +42,8 @@ namespace SDockMMB
                         txtSmDwn = true;
                     }
                 }
-                // This runs inside the item loop, so the size checks use the running maximum of
-                // the items seen so far, and they can change the scaling more than once per
-                // layout.
+            }
+            {
                 _lastTSiPBtm = b;
                 _lastTSiPRgt = r;
                 Size scl = mToolStripInPage.ImageScalingSize;

@@ -704,9 +704,9 @@ namespace Norterex.Serialization
             int style = (int)ft.Style;
 
             // A font name containing a comma would break the split in ToFont; size is written in
-            // the font's own unit, which is not stored, and style is the FontStyle flags, e.g.
-            // Bold|Italic gives 3.
-            return name + "," + size.ToString() + "," + style.ToString();
+            // the font's own unit, which is not stored, with a '.' decimal point in every culture,
+            // and style is the FontStyle flags, e.g. Bold|Italic gives 3.
+            return name + "," + size.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + style.ToString();
         }
 
         /// <summary>System.Drawing.Point -> string</summary>
@@ -955,7 +955,11 @@ namespace Norterex.Serialization
             string[] sary = value.Split(',');
 
             string name = sary[0];
-            float size = ToFloat(sary[1]);
+            float size = 0f;
+            if (!float.TryParse(sary[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out size))
+            {
+                throw new QuadatraSerializeException();
+            }
             // Enum.ToObject accepts any int, so undefined style bits pass through to the Font
             // constructor.
             System.Drawing.FontStyle style = (System.Drawing.FontStyle)Enum.ToObject(typeof(System.Drawing.FontStyle), ToInt(sary[2]));

@@ -96,7 +96,8 @@ namespace Addin.Controls
         }
 		/// <summary>
 		/// An out-of-range index is ignored. The removed page stays in the reset observer list,
-		/// which is why resetChengedObservers skips null entries.
+		/// which is why resetChengedObservers skips null entries. A removed page with unsaved
+		/// edits is no longer counted as dirty.
 		/// </summary>
 		public void delPage(Int32 index)
 		{
@@ -104,6 +105,10 @@ namespace Addin.Controls
 			if (index < 0 || this.TabPages.Count <= index)
 			{
 				return;
+			}
+			if (this.TabPages[index].Text == ((TemplatePage)this.TabPages[index]).PageName + " *")
+			{
+				this.changeCnt--;
 			}
 			this.Focus();
 			this.TabPages.RemoveAt(index);

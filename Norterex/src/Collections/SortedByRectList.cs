@@ -64,8 +64,7 @@ namespace Norterex.Collections {
 			this._itemsT.Add(item);
 			this._itemsR.Add(item);
 			this._itemsB.Add(item);
-			// Every change marks all edges stale. Once stale, reading an edge of an empty list
-			// throws ArgumentOutOfRangeException at index 0.
+			// Every change marks all edges stale.
 			this.SetFlg(false);
 		}
 		public void Remove(T item) {
@@ -75,6 +74,10 @@ namespace Norterex.Collections {
 			this._itemsR.Remove(item);
 			this._itemsB.Remove(item);
 			this.SetFlg(false);
+			// An emptied list reads its edges as after Clear.
+			if (this._items.Count == 0) {
+				this.Clear();
+			}
 		}
 		public int Count {
 			get {
