@@ -124,10 +124,16 @@ public class NorterexTests
         dict.Add("style", style);
         System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
         System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-        new QuadatraSerializer("root").Serialize(dict, file);
-
-        var back = (QuadatraDictionary<string, IWelnovoSerializable>)new QuadatraSerializer("root").DeSerialize(file);
-        System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        QuadatraDictionary<string, IWelnovoSerializable> back;
+        try
+        {
+            new QuadatraSerializer("root").Serialize(dict, file);
+            back = (QuadatraDictionary<string, IWelnovoSerializable>)new QuadatraSerializer("root").DeSerialize(file);
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
         Font font = ((SDockBaseConfig)back["style"]).Font;
         Assert.Equal(10.5f, font.Size);
         Assert.Equal(FontStyle.Bold, font.Style);
